@@ -58,7 +58,7 @@ public class AIPlayer : Player
 	/*
 	 * Return a random accuracy-decreasing vector3 when AI shoots while drinking
 	 */
-	public override Vector3 GetDrunkAccuracy() //Called in AIPlayer.RunAI()
+	public virtual Vector3 GetDrunkAccuracy() //Called in AIPlayer.RunAI()
 	{
 		Vector3 drunkAccuracy;
 		
@@ -83,7 +83,7 @@ public class AIPlayer : Player
 		return drunkAccuracy;
 	}
 
-	public override void SetAIDifficulty (int hardness) //Called in AIPlayer.Awake()
+	public virtual void SetAIDifficulty (int hardness) //Called in AIPlayer.Awake()
 	{
 		intelligenceAI = hardness;
 		
@@ -97,7 +97,7 @@ public class AIPlayer : Player
 	/// The table holds three blocks of (cups left + 1) entries for the rack that existed before the
 	/// sink. This drops the sunk cup's entry from each block.
 	/// </summary>
-	public override void RemoveFromPowerArrayAI(GameObject cupRemoveObj) //Called in AIPlayer.RunAI() and AIPlayer.RemoveOpponentCupAI()
+	public virtual void RemoveFromPowerArrayAI(GameObject cupRemoveObj) //Called in AIPlayer.RunAI() and AIPlayer.RemoveOpponentCupAI()
 	{
 		if(cupRemoveObj == null)
 			return;
@@ -161,7 +161,7 @@ public class AIPlayer : Player
         StartCoroutine(RunAI());
 	}
 	
-	public override IEnumerator RunAI()
+	public virtual IEnumerator RunAI()
 	{
 		Vector3 offsetBox = new Vector3();
 		if(!canThrow)
@@ -317,7 +317,7 @@ public class AIPlayer : Player
 	/// block the cups run in the same order, so entry i of every block is the same cup. Cup counts
 	/// without a table give null.
 	/// </summary>
-	public override List<Vector3> GetPowerArrayAI(int cups)
+	public virtual List<Vector3> GetPowerArrayAI(int cups)
 	{
 		List<Vector3> array_;
 		if(cups == 10)
@@ -496,7 +496,7 @@ public class AIPlayer : Player
 		maxReracksAI = numReracks;
 	}
 	
-	public override void RemoveOpponentCupAI()
+	public virtual void RemoveOpponentCupAI()
 	{
 		if(canRemoveOpponentCup)
 		{
@@ -553,7 +553,7 @@ public class AIPlayer : Player
 		canRemoveOpponentCup = false;
 	}
 	
-	public override int GetAIDifficulty ()
+	public virtual int GetAIDifficulty ()
 	{
 		return intelligenceAI;
 	}

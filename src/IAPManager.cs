@@ -80,7 +80,7 @@ public class IAPManager : UnityEngine.MonoBehaviour, IStoreListener
     /// <summary>
     /// Called when a purchase fails.
     /// </summary>
-    public virtual void OnPurchaseFailed(Product item, PurchaseFailureReason r)
+    public virtual void OnPurchaseFailed(UnityEngine.Purchasing.Product item, PurchaseFailureReason r)
     {
     }
 }

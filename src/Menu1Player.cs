@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Prime31;
-using Stores;
 using UnityEngine.Purchasing;
 
 [AddComponentMenu("Scripts/Menus/SubClasses/1Player")]

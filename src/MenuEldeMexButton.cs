@@ -115,13 +115,13 @@ public class MenuEldeMexButton : MyMenu
         }
     }
 
-    public override void ReturnToGame(string param)
+    public virtual void ReturnToGame(string param)
     {
         Debug.Log(param);
         this.webViewOpen = false;
     }
 
-    public override void LogOut()
+    public virtual void LogOut()
     {
         PlayerPrefs.SetString("loggedOut", "true");
         PlayerPrefs.SetString("RememberMe", "false");

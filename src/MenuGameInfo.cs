@@ -30,7 +30,7 @@ public class MenuGameInfo : MyMenu, ReceiveQualityStates
 		menuPlaying		= GameObject.Find("Playing").GetComponent(typeof(MenuPlaying)) as MenuPlaying;
 	}
 	
-	public override void Update ( )
+	public virtual void Update ( )
 	{ 			
 	}
 
@@ -39,7 +39,7 @@ public class MenuGameInfo : MyMenu, ReceiveQualityStates
 		base.OnGUI ();
 	}
 	
-	public override void SetQuality ( int q )
+	public virtual void SetQuality ( int q )
 	{ 	
 	}
 

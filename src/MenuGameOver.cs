@@ -71,7 +71,7 @@ public class MenuGameOver : MenuStats
         gameRules = (GameRules)GameObject.Find("GameRules").GetComponent(typeof(GameRules));
     }
 
-    public override void Start()
+    public virtual void Start()
     {
         hasPlayedGameOverSound = false;
         willDrawStats = false;
@@ -86,7 +86,7 @@ public class MenuGameOver : MenuStats
     /// Chains alerts by the text of the pressed button, so each button label must stay identical to
     /// the string matched here or the chain stops.
     /// </summary>
-    public override void alertButtonClicked(string text)
+    public virtual void alertButtonClicked(string text)
     {
         if (text == "Get Lost Corey!")
         {
@@ -338,7 +338,7 @@ public class MenuGameOver : MenuStats
     /// Removes both player objects; a networked player's saved profile is deleted first, while the
     /// name can still be read. Both objects must exist or Find returns null.
     /// </summary>
-    public override void CleanUp()
+    public virtual void CleanUp()
     {
         var player = (Player)GameObject.Find("LeftPlayer1").GetComponent(typeof(Player));
         if (player.IsAcrossNetwork())

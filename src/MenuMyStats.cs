@@ -20,7 +20,7 @@ public class MenuMyStats : MenuStats
         
     }
 
-    public override void Start()
+    public virtual void Start()
     {
         this.statsFor = (int)0;
     }

@@ -116,7 +116,7 @@ public class MenuOptions : MyMenu, ReceiveGameStates
 		this.gameSpeed = 2f;
 	}
 
-	public override void Start()
+	public virtual void Start()
 	{
 		// Toolbar indices are 0 for on and 1 for off, so ShouldPlayMusic true maps to 0, the first
 		// texture in the music toolbar.
@@ -134,7 +134,7 @@ public class MenuOptions : MyMenu, ReceiveGameStates
 		EtceteraAndroidManager.alertButtonClickedEvent += new Action<string>(this.alertButtonClicked);
 	}
 
-	public override void alertButtonClicked(string text)
+	public virtual void alertButtonClicked(string text)
 	{
 		if (text == "Yes")
 		{
@@ -206,7 +206,7 @@ public class MenuOptions : MyMenu, ReceiveGameStates
 		}
 	}
 
-	public override void PurchaseCompleted(string productId)
+	public virtual void PurchaseCompleted(string productId)
 	{
 		UnityEngine.Debug.Log(RuntimeServices.op_Addition("PURCHASED : : : ", productId));
 		this.webController.GoogleAnalytics("Navigation", RuntimeServices.op_Addition(" Success Purchase - ", productId));
@@ -225,7 +225,7 @@ public class MenuOptions : MyMenu, ReceiveGameStates
 		this.isErasingData = false;
 	}
 
-	public override void SetGameState(string currentState, string lastState)
+	public virtual void SetGameState(string currentState, string lastState)
 	{
 		this.lastGameState = lastState;
 	}

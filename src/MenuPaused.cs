@@ -64,7 +64,7 @@ public class MenuPaused : MyMenu
 		this.skillzObject = UnityEngine.GameObject.Find("SkillzObject");
 	}
 
-	public override void Start()
+	public virtual void Start()
 	{
 	}
 

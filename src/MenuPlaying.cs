@@ -224,11 +224,11 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         Reset();
     }
 
-    public override void getLocation()
+    public virtual void getLocation()
     {
     }
 
-    public override void Start()
+    public virtual void Start()
     {
         useTracer = true;
         isOldSchool = gameRules.IsOldSchool();
@@ -242,7 +242,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// "Done". Renaming a button label breaks the chain. "Skip Tutorial" and "Done" match no branch
     /// and so end it.
     /// </summary>
-    public override void alertButtonClicked(string text)
+    public virtual void alertButtonClicked(string text)
     {
         if (text == "Don't Show Again")
         {
@@ -289,7 +289,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// <summary>
     /// Also called from Awake and Start. gameRules must already be found before this runs.
     /// </summary>
-    public override void Reset()
+    public virtual void Reset()
     {
         PlayerPrefs.SetInt("LastScoreAdj", 0);
         messages = string.Empty;
@@ -316,7 +316,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// It returns null for any other mix, and DrawPlaying calls methods on the result without a
     /// null check.
     /// </summary>
-    public override Player GetMe()
+    public virtual Player GetMe()
     {
         if (gameRules.IsNetworkedGame())
         {
@@ -359,7 +359,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// sending. Each timer stops once it passes its bound, so it can overshoot by at most one frame
     /// of deltaTime.
     /// </summary>
-    public override void Update()
+    public virtual void Update()
     {
         if (!isSendingMessage)
         {
@@ -543,7 +543,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// is set. Otherwise the ball goes back to an opaque Diffuse shader, so a disabled menu never
     /// leaves the ball faded.
     /// </summary>
-    public override void FadeBall(float transparency)
+    public virtual void FadeBall(float transparency)
     {
         if (!(ballObj == null))
         {
@@ -566,7 +566,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// Lines are only enabled while the menu is active (canTurnTracerOn). OnDisable clears that
     /// flag, so a late OnGUI call cannot switch the tracer back on.
     /// </summary>
-    public override void StartTraceBall()
+    public virtual void StartTraceBall()
     {
         if (!lineExtrapolateUp.enabled || !lineExtrapolateDown.enabled)
         {
@@ -578,7 +578,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         }
     }
 
-    public override void EndTraceBall()
+    public virtual void EndTraceBall()
     {
         if (lineExtrapolateUp != null)
         {
@@ -595,7 +595,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// 0.1 s apart (t from 0.1 to 3.9 s). The rising part goes to the up line, the falling part to
     /// the down line.
     /// </summary>
-    public override void TraceBall(Vector3 force)
+    public virtual void TraceBall(Vector3 force)
     {
         Vector3 position = ballObj.transform.position;
         Vector3 previousPoint = default(Vector3);
@@ -726,7 +726,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         lineExtrapolateDown.material.SetTextureOffset("_MainTex", new Vector2(-Time.time * 0.5f, 0f));
     }
 
-    public override void DrawPlaying()
+    public virtual void DrawPlaying()
     {
         Player thrower = gameRules.GetThrower();
         if (!(thrower == null))
@@ -774,7 +774,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         }
     }
 
-    public override void DrawRerackButton(HumanPlayer player)
+    public virtual void DrawRerackButton(HumanPlayer player)
     {
         Rect rerackRect = playingRerack;
         if (GUI.Button(rerackRect, rerackTexture, menuData.guiSkin.box))
@@ -797,7 +797,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         }
     }
 
-    public override void DrawPowerBar(float percentage)
+    public virtual void DrawPowerBar(float percentage)
     {
         Player thrower = gameRules.GetThrower();
         int barX = 0;
@@ -842,13 +842,13 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         }
     }
 
-    public override void DrawPlayerIsHoldingBallText(string name)
+    public virtual void DrawPlayerIsHoldingBallText(string name)
     {
         showGotBlocked = true;
         showGotBounce = true;
     }
 
-    public override void DrawPlayerNotIsHoldingBallText(string name)
+    public virtual void DrawPlayerNotIsHoldingBallText(string name)
     {
         menuData.guiSkin.label.font = menuData.labelFont[5];
         if (gameRules.IsProcessing() || isSendingMessage)
@@ -868,7 +868,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         }
     }
 
-    public override void DrawCanRemoveOpponentCup()
+    public virtual void DrawCanRemoveOpponentCup()
     {
         if (!(PlayerPrefs.GetString("dontShowBounce") == "true"))
         {
@@ -879,19 +879,19 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         }
     }
 
-    public override void DrawGreatShot()
+    public virtual void DrawGreatShot()
     {
         menuData.guiSkin.label.font = menuData.labelFont[5];
         GUI.Label(MyAnimations.SineInFromTop(playingInstructions, animationFrame), "Great Shot!", menuData.guiSkin.label);
     }
 
-    public override void DrawExcellentShot()
+    public virtual void DrawExcellentShot()
     {
         menuData.guiSkin.label.font = menuData.labelFont[5];
         GUI.Label(MyAnimations.SineInFromTop(playingInstructions, animationFrame), "Excellent Shot!", menuData.guiSkin.label);
     }
 
-    public override void DrawInstructSwat()
+    public virtual void DrawInstructSwat()
     {
         if (PlayerPrefs.GetString("firstBounce") != "true")
         {
@@ -899,7 +899,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         }
     }
 
-    public override void DrawWasSwatted()
+    public virtual void DrawWasSwatted()
     {
         if (!(PlayerPrefs.GetString("dontShowSwatted") == "true"))
         {
@@ -956,7 +956,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// <summary>
     /// At or below qualityToStopDrawingAt, economy mode skips drawing the power bar.
     /// </summary>
-    public override void SetQuality(int q)
+    public virtual void SetQuality(int q)
     {
         if (q <= qualityToStopDrawingAt)
         {

@@ -166,7 +166,7 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 		currentTable = PlayerPrefs.GetInt("CustomizedTable");
 	}
 	
-	public override void Start(){
+	public virtual void Start(){
 		useValues = false;
 		iAPManager = GameObject.Find("IAPManager").GetComponent(typeof(IAPManager)) as IAPManager;
 		// The alert captions shown later in OnGUI are matched by exact text in alertButtonClicked.
@@ -178,7 +178,7 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 	/// Each caption must equal, character for character, the button label passed to showAlert in
 	/// OnGUI. Changing one without the other makes the button do nothing.
 	/// </summary>
-	public override void alertButtonClicked(string text){
+	public virtual void alertButtonClicked(string text){
 		if(text == "Get Drunk Mode Now Free"){
 			Prime31.EtceteraAndroid.showWebView(website);
 			webController.GoogleAnalytics("Navigation","Table Selection - Press Drunk Mode");
@@ -194,7 +194,7 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 		
 	}	
 	
-	public override string GetTable(int ct){
+	public virtual string GetTable(int ct){
 		string data = "";
 		// Indices 0 to 7 are the free and computer-unlocked tables and return a texture path. Any
 		// higher index is a purchasable table and is looked up in the product list at ct - 8. For
@@ -970,7 +970,7 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 	/// The purchaser is looked up again if the reference is missing, since this callback can arrive
 	/// from the store outside the normal menu flow.
 	/// </summary>
-	public override void PurchaseCompleted(string productId){
+	public virtual void PurchaseCompleted(string productId){
 		webController.GoogleAnalytics("Navigation","Table Selection - Success Purchase - "+productId);
 		if(downloadPurchaser == null)downloadPurchaser = GameObject.Find("DownloadPurchaser").GetComponent(typeof(DownloadPurchaser)) as DownloadPurchaser;
 		downloadPurchaser.PurchaseItem(productId);
@@ -985,12 +985,12 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 		}
 	}
 	
-	public override void PurchaseCancelled(){
+	public virtual void PurchaseCancelled(){
 	}
-	public override void RestoredPurchases(){
+	public virtual void RestoredPurchases(){
 	}
 	
-	public override void Error(string error){
+	public virtual void Error(string error){
 		Debug.Log("ERROR : : : "+error);
 	}
 	

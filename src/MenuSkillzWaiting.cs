@@ -56,14 +56,14 @@ public class MenuSkillzWaiting : MyMenu
 		counter = 0;
 	}
 	
-	public override void Start ()
+	public virtual void Start ()
 	{
 		// Subscribed here and never removed in this class, so an alert button press reaches this
 		// menu as long as the object lives.
 		Prime31.EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
 	}
 	
-	public override void alertButtonClicked( string text )
+	public virtual void alertButtonClicked( string text )
 	{
 		// The padded " OK " label must match the button text passed to the replay alert below, or
 		// the flag is never set.
@@ -73,7 +73,7 @@ public class MenuSkillzWaiting : MyMenu
 		}
 	}
 	
-	public override void Update ()
+	public virtual void Update ()
 	{
 		// Flag is cleared inside the block, so a new match is set up only once per request.
 		if (PlayerPrefs.GetInt("skillzStartPlayingGame") == 1)
@@ -593,7 +593,7 @@ public class MenuSkillzWaiting : MyMenu
         return h;
 	}
 	
-	public override void SetNetworkState(bool on)
+	public virtual void SetNetworkState(bool on)
 	{
 		isConnectedToInternet = on;
 	}

@@ -66,12 +66,12 @@ public class MenuSplash : MyMenu
 		downloadPurchaser = GameObject.Find("DownloadPurchaser").GetComponent(typeof(DownloadPurchaser)) as DownloadPurchaser;
 	}
 	
-	public override void PlayerImage ()
+	public virtual void PlayerImage ()
 	{
 		
 	}
 	
-	public override void Start ()
+	public virtual void Start ()
 	{		
 		purchasableTables = 	downloadPurchaser.GetBuyableProducts();
 		store = GameObject.Find("Store").GetComponent(typeof(Store)) as Store;
@@ -162,7 +162,7 @@ public class MenuSplash : MyMenu
 
 	}	
 	
-	public override void PurchaseCompleted (string productId)
+	public virtual void PurchaseCompleted (string productId)
 	{
 		Debug.Log("PURCHASED : : : " + productId);
 		// Looked up again in case a purchase callback arrives before Awake has run.
@@ -181,15 +181,15 @@ public class MenuSplash : MyMenu
 		}
 	}
 	
-	public override void PurchaseCancelled ()
+	public virtual void PurchaseCancelled ()
 	{	
 	}
 	
-	public override void RestoredPurchases ()
+	public virtual void RestoredPurchases ()
 	{
 	}
 	
-	public override void Error (string error)
+	public virtual void Error (string error)
 	{	
 	}
 	

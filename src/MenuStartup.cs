@@ -26,14 +26,14 @@ public class MenuStartup : MyMenu
 //Standard Events
 	public override void Awake() { base.Awake(); }
 	
-	public override void Start () {
+	public virtual void Start () {
 		StartCoroutine(NextImage(0)); 
 	}
 
 
 //public methods
 
-	public override IEnumerator NextImage(float time){
+	public virtual IEnumerator NextImage(float time){
 		yield return new WaitForSeconds(time);
 		if(currentImage < images.Length){
 			// The resource name is the base name with the resolution index appended, so "logo" at

@@ -196,7 +196,7 @@ public class MenuStats : MyMenu
         }
     }
 
-    public override float ToPercentage(int success, int total)
+    public virtual float ToPercentage(int success, int total)
     {
         float successF = success;
         float totalF = total;

@@ -5,7 +5,7 @@ using System.Collections;
 /// Base for menus that animate in and out using real time, so the animation runs the same whatever
 /// Time.timeScale is.
 /// </summary>
-public class MyMenu : MonoBehaviour {
+public class MyMenu : Menu {
 	protected float animationFrame = 0f;
 	private float animationDeltaTime = 0f;
 	private float animateTime = 1f;
