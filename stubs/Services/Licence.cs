@@ -15,8 +15,6 @@ public class LicenceCheck : MonoBehaviour
 
 	void Answer()
 	{
-		GUIText text = GetComponent<GUIText>();
-		text.text = Refusal;
-		Debug.Log("Licence check: " + Refusal);
+		GetComponent<GUIText>().text = Refusal;
 	}
 }

@@ -44,7 +44,15 @@ namespace Prime31
 	public static class EtceteraAndroidManager
 	{
 		public static event Action<string> alertButtonClickedEvent;
-		internal static void Raise(string label) { if (alertButtonClickedEvent != null) alertButtonClickedEvent(label); }
+		internal static void Raise(string label)
+		{
+			if (alertButtonClickedEvent == null) return;
+			foreach (Action<string> handler in alertButtonClickedEvent.GetInvocationList())
+			{
+				try { handler(label); }
+				catch (Exception e) { Engine.Report(e, handler.Method.DeclaringType.Name + "." + handler.Method.Name); }
+			}
+		}
 		internal static void Clear() { alertButtonClickedEvent = null; EtceteraAndroid.openAlerts.Clear(); }
 	}
 }

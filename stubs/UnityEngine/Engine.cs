@@ -25,6 +25,12 @@ namespace UnityEngine
 
 		internal static void Print(string kind, string text) { output.WriteLine(kind + ": " + text); }
 
+		/// <summary>As the engine does, a script's exception is logged and the frame goes on.</summary>
+		internal static void Report(Exception e, string where)
+		{
+			Print("log", "Exception in " + where + ": " + e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim());
+		}
+
 		/// <summary>Drops every object and loads a scene: the host builds it, then Awake and OnEnable run.</summary>
 		internal static void LoadScene(string name)
 		{
@@ -36,24 +42,25 @@ namespace UnityEngine
 			Time.levelLoadTime = Time.time;
 			Print("scene", name);
 			sceneBuilder(name);
-			foreach (GameObject go in objects.Where(o => !o.awoken).ToArray()) go.awoken = true;
+			foreach (GameObject go in objects.ToArray()) go.awoken = true;
 			foreach (GameObject go in objects.ToArray())
-				foreach (Component c in go.components.ToArray()) c.Call("Awake", new object[0]);
-			foreach (GameObject go in objects.ToArray())
-				foreach (Behaviour b in go.components.OfType<Behaviour>().ToArray())
-					if (b.enabledFlag && go.activeInHierarchy && !b.destroyed) b.Call("OnEnable", new object[0]);
+			{
+				foreach (Component c in go.components.ToArray()) { c.Call("Awake", new object[0]); c.awakeDone = true; }
+				foreach (Behaviour b in go.components.OfType<Behaviour>().ToArray()) b.Refresh();
+			}
 		}
 
 		internal static void Wake(Component c)
 		{
 			c.Call("Awake", new object[0]);
-			if (c is Behaviour b && b.enabledFlag && c.gameObject.activeInHierarchy && !c.destroyed) c.Call("OnEnable", new object[0]);
+			c.awakeDone = true;
+			if (c is Behaviour b) b.Refresh();
 		}
 
 		static IEnumerable<Behaviour> Live()
 		{
 			return objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Behaviour>().ToArray())
-				.Where(b => b.enabledFlag && !b.destroyed);
+				.Where(b => b.live);
 		}
 
 		/// <summary>One frame: Start, physics steps, Update, coroutines, LateUpdate, OnGUI, destroys.</summary>
@@ -71,7 +78,7 @@ namespace UnityEngine
 				Physics.Step(PhysicsStep);
 			}
 			foreach (Behaviour b in Live()) if (b.started) b.Call("Update", new object[0]);
-			foreach (MonoBehaviour m in Live().OfType<MonoBehaviour>())
+			foreach (MonoBehaviour m in objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray()))
 				foreach (Coroutine c in m.coroutines.ToArray()) c.Resume();
 			foreach (Behaviour b in Live()) if (b.started) b.Call("LateUpdate", new object[0]);
 			GUI.BeginFrame();

@@ -58,7 +58,16 @@ namespace UnityEngine
 		public GUIStyle[] customStyles = new GUIStyle[0];
 	}
 
-	public class GUIText : Behaviour { public string text = ""; }
+	/// <summary>Text shown on the screen; each change is printed as a `text:` line.</summary>
+	public class GUIText : Behaviour
+	{
+		string shown = "";
+		public string text
+		{
+			get { return shown; }
+			set { if (value != shown) Engine.Print("text", value); shown = value ?? ""; }
+		}
+	}
 	public class GUILayer : Behaviour { }
 
 	/// <summary>One control drawn in a frame, as the host's `screen` command prints it.</summary>
@@ -81,12 +90,10 @@ namespace UnityEngine
 		static readonly Stack<Vector2> offsets = new Stack<Vector2>();
 		static Vector2 offset;
 		internal static List<DrawnControl> drawn = new List<DrawnControl>();
-		internal static List<DrawnControl> lastFrame = new List<DrawnControl>();
 		static bool tapTaken;
 
 		internal static void BeginFrame()
 		{
-			lastFrame = drawn;
 			drawn = new List<DrawnControl>();
 			tapTaken = false;
 		}
