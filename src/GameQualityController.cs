@@ -36,7 +36,9 @@ public class GameQualityController : MonoBehaviour
 
 	public virtual void  SetQualities(int q)
 	{
-
+		foreach (GameObject ob in thingsThatChangeQuality) {
+			(ob.GetComponent(typeof(ReceiveQualityStates)) as ReceiveQualityStates).SetQuality(q);
+		}
 	}
 
 	public virtual int GetQuality()
