@@ -169,7 +169,7 @@ public class DownloadPurchaser : MonoBehaviour{
 				if(product != null && product.id == purchaseId) {
 					product.isPurchased = true;
 					products[i] = product;
-					PlayerPrefs.SetString("Purchased Products", product.id + "," + "table" + ",");
+					PlayerPrefs.SetString("Purchased Products", product.id + "," + product.type + ",");
 					break;
 				}
 			}

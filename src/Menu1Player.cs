@@ -141,7 +141,7 @@ public class Menu1Player : MyMenu {
 
 		// Pressing OK in the locked alert steps back one opponent, which from the locked one is
 		// the previous, playable one.
-		if(text == "OK") {
+		if(text == "OK" && enabled) {
 			playerAIDifficulty[1]-=1;
 			gameRules.SelectAiPlayer(playerAIDifficulty[1]);
 		}
