@@ -699,6 +699,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 			
 			wasReset = false;
 			didNextTurn = false;
+			ShownRebuttle = false;
 			
 			wantsToPlayAgain = true;
 			isStarted = true;
@@ -1132,7 +1133,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 					
 					webController.GoogleAnalytics("GamePlay", "Skillz - Forced Rebuttal - " + skillzTourneyName); 
 					
-					if(rr == "B")
+					if(rr == "C")
 						Prime31.EtceteraAndroid.showAlert("You Rock!", " So It's All up to "+PlayerPrefs.GetString("skillzOpponentName")+" now... If they make all thier Rebuttal Shots the game will end in a draw!", "Ok");
 					else
 						Prime31.EtceteraAndroid.showAlert("Nailed it!", " Great Job, but you havn't won just yet... "+PlayerPrefs.GetString("skillzOpponentName")+" can still force an overtime by sinking his/her remaining cups without missing... better known as a Rebuttal.", "Ok");
