@@ -215,8 +215,8 @@ public class MenuSkillzWaiting : MyMenu
 			useValues = true;
 			
 			menuController.SetUpMatch(false, false);
-			Player LeftP = GameObject.Find("LeftPlayer1").GetComponent(typeof(Player)) as Player;			
-			Player RightP = GameObject.Find("RightPlayer1").GetComponent(typeof(Player)) as Player;
+			Player LeftP = gameRules.GetPlayers()[0];			
+			Player RightP = gameRules.GetPlayers()[1];
 			
 			float BloodAlcoholContent;
 			BloodAlcoholContent = 0;
