@@ -756,7 +756,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
                     menuController.PlayClick();
                 }
             }
-            Vector2 mousePos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+            Vector2 mousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
             // While the pointer is over the pause button, the human's input is marked as over the
             // UI and the ball is returned to its last position. This keeps a press on the button
             // from turning into a throw.
