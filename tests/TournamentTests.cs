@@ -196,8 +196,7 @@ public class TournamentTests
 		string output = play.Run("wait 1.5\nscreen");
 		Assert.Contains("alert: Skillz Reply | Replay is currently not available. | [ OK ]", output);
 		Assert.DoesNotContain("exitTexture", output);
-		Assert.True(Prime31.EtceteraAndroid.Press(" OK "));
-		output = play.Run("wait 1.5\nscreen");
+		output = play.Run("alert OK\nwait 1.5\nscreen");
 		Assert.Contains("exitTexture", output);
 		play.Run("tap 540 1000\nwait 0.5");
 		Assert.Equal(1, PlayerPrefs.GetInt("reviewOver"));

@@ -33,10 +33,11 @@ namespace Prime31
 		/// <summary>The device's answer to a press: closes the newest open alert with that button.</summary>
 		internal static bool Press(string label)
 		{
-			string[] alert = openAlerts.FindLast(a => System.Array.IndexOf(a, label) >= 0);
+			// A script's label has no surrounding spaces, so a button such as " OK " is matched trimmed.
+			string[] alert = openAlerts.FindLast(a => System.Array.Exists(a, b => b.Trim() == label.Trim()));
 			if (alert == null) return false;
 			openAlerts.Remove(alert);
-			EtceteraAndroidManager.Raise(label);
+			EtceteraAndroidManager.Raise(System.Array.Find(alert, b => b.Trim() == label.Trim()));
 			return true;
 		}
 	}
