@@ -161,12 +161,12 @@ internal static class Scenes
 				mesh.meshesEmpty = Enumerable.Range(0, 4).Select(q => "Cups/empty" + q).ToArray();
 				mesh.disableEmptyCupAt = 1;
 				// The beer: a trigger at the cup's mouth, its top just above the cup's rim.
-				GameObject beer = Make("Beer", new Vector3(0, 0.6f, 0), new Vector3(1, 0.3f, 1), cup);
+				GameObject beer = Make("Beer", new Vector3(0, 0.6f, 0), new Vector3(0.8f, 0.3f, 0.8f), cup);
 				Add<BoxCollider>(beer).isTrigger = true;
 				mesh.cup = Add<CupController>(beer);
 				Renderer(beer);
 				Add<MeshFilter>(beer);
-				Add<BoxCollider>(Make("Cup", new Vector3(0, 0, 0), new Vector3(1, 1.4f, 1), cup));
+				Add<BoxCollider>(Make("Cup", new Vector3(0, 0, 0), new Vector3(1.2f, 1.4f, 1.2f), cup));
 				qualityThings.Add(cup);
 			}
 

@@ -428,6 +428,7 @@ public class DataController : MonoBehaviour
 	public virtual string GetDefaultName(string name) {	
 		if(name == "RightPlayer1") {
 			string s = GetProfileName();
+			if(s == string.Empty) s = PlayerPrefs.GetString(name+" Default Name");
 			return (s != null) ? s : "Barney";
 		}
 		else if(name == "LeftPlayer1") {

@@ -1624,7 +1624,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 			if(!rightPlayer1.IsHuman()) {
 				aiPlayer = rightPlayer1.GetComponent(typeof(AIPlayer)) as AIPlayer;
 				leftPlayer1.record.lastComputerVS = aiPlayer.GetAIDifficulty();
-				rightPlayer1.record.lastComputerWin = false;
+				leftPlayer1.record.lastComputerWin = false;
 			}
 			
 			// Init is given the right and left player records in this branch only. In the else
@@ -1643,7 +1643,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 			if(!rightPlayer1.IsHuman()) {
 				aiPlayer = rightPlayer1.GetComponent(typeof(AIPlayer)) as AIPlayer;
 				leftPlayer1.record.lastComputerVS = aiPlayer.GetAIDifficulty();
-				rightPlayer1.record.lastComputerWin = true;
+				leftPlayer1.record.lastComputerWin = true;
 				dataController.SetIsComputerDefeated(aiPlayer.GetAIDifficulty(), true);
 				
 				if(aiPlayer.GetAIDifficulty() == 8 && leftPlayer1.IsHuman() && !dataController.GetIsTableUnlocked(0)) {

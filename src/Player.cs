@@ -180,6 +180,7 @@ public class Player : MonoBehaviour {
 	}	
 	
 	public virtual void GotBounceTableShot(){
+		canRemoveOpponentCup = true;
 	}
 	
 	public virtual bool CanRemoveOpponentCup() {
@@ -323,7 +324,7 @@ public class Player : MonoBehaviour {
 		if(hasHadRebuttle) 
 			return numOfShots >= numOfShotsSuccess + 2;
 		
-		return numOfShots >= maxNumOfShots;
+		return numOfShots > maxNumOfShots;
 	}
 	
 	public virtual void ResetCups(int numCups){

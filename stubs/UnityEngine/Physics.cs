@@ -85,7 +85,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		internal static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
-		internal const float Bounciness = 0.5f;
+		internal const float Bounciness = 0.42f;
 
 		static IEnumerable<BoxCollider> Boxes()
 		{
