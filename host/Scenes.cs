@@ -160,13 +160,15 @@ internal static class Scenes
 				mesh.meshesFilled = Enumerable.Range(0, 4).Select(q => "Cups/filled" + q).ToArray();
 				mesh.meshesEmpty = Enumerable.Range(0, 4).Select(q => "Cups/empty" + q).ToArray();
 				mesh.disableEmptyCupAt = 1;
-				// The beer: a trigger at the cup's mouth, its top just above the cup's rim.
-				GameObject beer = Make("Beer", new Vector3(0, 0.6f, 0), new Vector3(0.8f, 0.3f, 0.8f), cup);
+				// The beer: a trigger over the cup's mouth (rim at y 2.4, trigger 2.4 to 2.55), narrower
+				// than the cup, so a ball coming down into the mouth meets it before the rim, one landing
+				// on the rim or hitting the side bounces off the solid "Cup".
+				GameObject beer = Make("Beer", new Vector3(0, 0.775f, 0), new Vector3(0.7f, 0.15f, 0.7f), cup);
 				Add<BoxCollider>(beer).isTrigger = true;
 				mesh.cup = Add<CupController>(beer);
 				Renderer(beer);
 				Add<MeshFilter>(beer);
-				Add<BoxCollider>(Make("Cup", new Vector3(0, 0, 0), new Vector3(1.2f, 1.4f, 1.2f), cup));
+				Add<BoxCollider>(Make("Cup", new Vector3(0, 0, 0), new Vector3(1, 1.4f, 1), cup));
 				qualityThings.Add(cup);
 			}
 

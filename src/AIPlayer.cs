@@ -140,7 +140,7 @@ public class AIPlayer : Player
 				}
 			}
 		}
-		int first = ((startingCups-cupsSank)+1 + counter) * 2; //if you remove all the things before a certain index, the index of any coordinate of the cup will also be the same (and all of them are on the table)
+		int first = ((startingCups-cupsSank)+1) * 2 + counter; //if you remove all the things before a certain index, the index of any coordinate of the cup will also be the same (and all of them are on the table)
 		int second = (startingCups-cupsSank)+1 + counter;
 		int third = counter;
 		// Removal goes from the highest index to the lowest, so each removal leaves the lower

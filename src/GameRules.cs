@@ -1220,7 +1220,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 			
 			gameCamera.Reset();
 			
-			if(thrower.IsTurn())
+			if(thrower.IsTurn() && !isRebuttleShot)
 				HandleBallSink(thrower);
 			
 			if(isRebuttleShot) {

@@ -85,6 +85,8 @@ namespace UnityEngine
 	public static class Physics
 	{
 		internal static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
+		// Speed kept off a bounce: with 0.42 the computer's bounce shots (the third block of
+		// AIPlayer.GetPowerArrayAI) come down into the cups after one bounce on the table.
 		internal const float Bounciness = 0.42f;
 
 		static IEnumerable<BoxCollider> Boxes()
