@@ -64,12 +64,20 @@ namespace UnityEngine
 		{
 			get { if (!states.ContainsKey(clip)) states[clip] = new AnimationState(); return states[clip]; }
 		}
+		// The clips are still poses: while one plays it holds the object (after Update, as the engine
+		// applies animation) where it was when the clip
+		// was played or blended in (the camera's idle view comes back after the cup-removal view).
+		Vector3 posePosition;
+		Quaternion poseRotation;
+		void Hold() { posePosition = transform.position; poseRotation = transform.rotation; }
+		public void LateUpdate() { if (playing.Count > 0) { transform.position = posePosition; transform.rotation = poseRotation; } }
 		public bool IsPlaying(string clip) { return playing.Contains(clip); }
-		public bool Play(string clip) { playing.Clear(); playing.Add(clip); return true; }
+		public bool Play(string clip) { playing.Clear(); playing.Add(clip); Hold(); return true; }
 		public void Stop() { playing.Clear(); }
 		public void Blend(string clip, float targetWeight, float fadeLength)
 		{
 			if (targetWeight > 0) playing.Add(clip); else playing.Remove(clip);
+			Hold();
 		}
 	}
 
