@@ -83,7 +83,7 @@ namespace UnityEngine
 			foreach (Behaviour b in Live()) if (b.started) b.Call("LateUpdate", new object[0]);
 			GUI.BeginFrame();
 			foreach (Behaviour b in Live())
-				if (b.HasMessage("OnGUI")) { GUI.BeginCall(); b.Call("OnGUI", new object[0]); }
+				if (b.started && b.HasMessage("OnGUI")) { GUI.BeginCall(); b.Call("OnGUI", new object[0]); }
 			Input.EndFrame();
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); d.Key.DestroyNow(); }

@@ -133,6 +133,7 @@ namespace UnityEngine
 				}
 				touching.Add(box);
 				Vector3 normal = away.magnitude > 1e-6f ? away.normalized : Outward(box, center);
+				if (away.magnitude <= 1e-6f) closest = OnFace(box, center, normal);
 				body.transform.position = closest + normal * r;
 				float into = Vector3.Dot(body.velocity, normal);
 				if (into < 0) body.velocity = body.velocity - normal * ((1 + Bounciness) * into);
@@ -152,6 +153,13 @@ namespace UnityEngine
 			float[] gaps = { c.x - min.x, max.x - c.x, c.y - min.y, max.y - c.y, c.z - min.z, max.z - c.z };
 			Vector3[] normals = { Vector3.left, Vector3.right, -Vector3.up, Vector3.up, -Vector3.forward, Vector3.forward };
 			return normals[System.Array.IndexOf(gaps, gaps.Min())];
+		}
+
+		/// <summary>A centre inside a box moved out to the face with that normal.</summary>
+		static Vector3 OnFace(BoxCollider box, Vector3 c, Vector3 n)
+		{
+			Vector3 min = box.Min, max = box.Max;
+			return new Vector3(n.x < 0 ? min.x : n.x > 0 ? max.x : c.x, n.y < 0 ? min.y : n.y > 0 ? max.y : c.y, n.z < 0 ? min.z : n.z > 0 ? max.z : c.z);
 		}
 
 		static bool Cast(Vector3 a, Vector3 b, out RaycastHit hitInfo)
