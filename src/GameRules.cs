@@ -1221,7 +1221,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 			
 			gameCamera.Reset();
 			
-			if(thrower.IsTurn())
+			if(thrower.IsTurn() && !isRebuttleShot)
 				HandleBallSink(thrower);
 			
 			if(isRebuttleShot) {
@@ -1625,7 +1625,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 			if(!rightPlayer1.IsHuman()) {
 				aiPlayer = rightPlayer1.GetComponent(typeof(AIPlayer)) as AIPlayer;
 				leftPlayer1.record.lastComputerVS = aiPlayer.GetAIDifficulty();
-				rightPlayer1.record.lastComputerWin = false;
+				leftPlayer1.record.lastComputerWin = false;
 			}
 			
 			// Init is given the right and left player records in this branch only. In the else
@@ -1644,7 +1644,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 			if(!rightPlayer1.IsHuman()) {
 				aiPlayer = rightPlayer1.GetComponent(typeof(AIPlayer)) as AIPlayer;
 				leftPlayer1.record.lastComputerVS = aiPlayer.GetAIDifficulty();
-				rightPlayer1.record.lastComputerWin = true;
+				leftPlayer1.record.lastComputerWin = true;
 				dataController.SetIsComputerDefeated(aiPlayer.GetAIDifficulty(), true);
 				
 				if(aiPlayer.GetAIDifficulty() == 8 && leftPlayer1.IsHuman() && !dataController.GetIsTableUnlocked(0)) {
