@@ -65,8 +65,8 @@ namespace UnityEngine
 			get { if (!states.ContainsKey(clip)) states[clip] = new AnimationState(); return states[clip]; }
 		}
 		// The clips are still poses: while one plays it holds the object (after Update, as the engine
-		// applies animation) where it was when the clip
-		// was played or blended in (the camera's idle view comes back after the cup-removal view).
+		// applies animation) where it was when the clip was played or blended in, so the camera's
+		// idle view comes back after the cup-removal view.
 		Vector3 posePosition;
 		Quaternion poseRotation;
 		void Hold() { posePosition = transform.position; poseRotation = transform.rotation; }
