@@ -1119,7 +1119,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 					yield break; //Return out
 				}
 			}
-			else if(thrower.IsTurn() && thrower.HasShotAll())
+			else if(thrower.IsTurn() && (thrower.HasShotAll() || cupsSunk >= startingCups))
 			{
 			
 				//We Won the Round, Now just the rebuttle Round
@@ -1210,6 +1210,13 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 				
 				
 				
+			}
+			else if(thrower.IsTurn())
+			{
+				//Next shot of the turn
+				currentProtocol.MessageEndTurn(throwerName);
+				currentProtocol.MessageStartTurn(throwerName);
+				currentProtocol.MessageResetForTurn(thrower.GetThrowPosition());
 			}
 		}
 		else

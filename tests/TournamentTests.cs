@@ -1,7 +1,8 @@
 // Tournament mode: the waiting screen and the tournament branches of the rules, against the bridge
 // stand-in. Matches begin at MenuGameOver's "Play Multiplayer" button; the human's throws go through
-// the protocol's own throw message, dropped onto a cup (a hit) or off the table (a miss), and the
-// opponent's hits on our cups are sunk with the cups' own Sink, as its device would report them.
+// the protocol's own throw message, dropped onto a cup (a hit) or off the table (a miss), two a turn
+// (the last cup or, in a rebuttal, a miss ends it sooner), and the opponent's hits on our cups are
+// sunk with the cups' own Sink, as its device would report them.
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +28,7 @@ public class TournamentTests
 	static string Hit(Play play, string cup) { return Throw(play, GameObject.Find(cup + "/Beer").transform.position + Vector3.up); }
 	static string Miss(Play play) { return Throw(play, new Vector3(5, 3, 0)); }
 
-	/// <summary>Hits each of our targets still standing, one throw each.</summary>
+	/// <summary>Hits each of our targets still standing, one throw each (a turn ends every second throw).</summary>
 	static string HitAll(Play play)
 	{
 		string output = "";
@@ -36,11 +37,11 @@ public class TournamentTests
 		return output;
 	}
 
-	/// <summary>The opponent clears our side, then our turn ends on a miss and the continue comes back.</summary>
+	/// <summary>The opponent clears our side, then our turn ends on two misses and the continue comes back.</summary>
 	static string OpponentClearsOurCups(Play play)
 	{
 		for (int i = 0; i < 10; i++) Find<CupController>("RightCup" + i + "/Beer").Sink();
-		return Miss(play);
+		return Miss(play) + Miss(play);
 	}
 
 	[Fact]
@@ -62,8 +63,12 @@ public class TournamentTests
 		Play play = PlayMultiplayer();
 		Find<CupController>("RightCup4/Beer").Sink();
 		Find<CupController>("RightCup5/Beer").Sink();
-		string output = "";
-		for (int i = 0; i < 4; i++) output += Hit(play, "LeftCup" + i);
+		// A turn is two throws: a hit on the first keeps the turn and counts once.
+		string output = Hit(play, "LeftCup0");
+		Assert.DoesNotContain("SkillzWaiting", output);
+		Assert.True(Find<Player>("RightPlayer1").IsTurn());
+		Assert.Equal(1, PlayerPrefs.GetInt("cupsSunkSkillz"));
+		output = Hit(play, "LeftCup1") + Hit(play, "LeftCup2") + Hit(play, "LeftCup3");
 		Assert.Contains("Set Game State to : SkillzWaiting", output);
 		Assert.Contains("Skillz - Continued Match", output);
 		Assert.True(Sunk("LeftCup3") && Sunk("RightCup5") && !Sunk("LeftCup4"));
@@ -75,8 +80,8 @@ public class TournamentTests
 		Assert.Equal(6, PlayerPrefs.GetInt("rerackPos"));
 		output = play.Run("wait 1.5\nscreen");
 		Assert.Contains("Button 930 200 160 150 rerackTexture", output);
-		output = play.Run("tap 1000 275\nwait 0.5") + Hit(play, "LeftCup4") + play.Run("wait 1.5\nscreen");
-		// The rerack is saved and replayed at the continue, and not offered again.
+		output = play.Run("tap 1000 275\nwait 0.5") + Hit(play, "LeftCup4") + Miss(play) + play.Run("wait 1.5\nscreen");
+		// A hit then a miss ends the turn: the rerack is saved and replayed at the continue, and not offered again.
 		Assert.Contains("Player 1 RERACK: 4 | 6", output);
 		Assert.Equal("6", PlayerPrefs.GetString("rerack"));
 		Assert.Equal("false", PlayerPrefs.GetString("canRerack"));
@@ -90,7 +95,7 @@ public class TournamentTests
 		Play play = PlayMultiplayer();
 		Find<CupController>("RightCup4/Beer").Sink();
 		PlayerPrefs.SetString("OPrerack", "6");
-		string output = Hit(play, "LeftCup2");
+		string output = Hit(play, "LeftCup2") + Miss(play);
 		// Written at the turn's end: seed, overtime marker, our rerack, the cups we sank, the
 		// opponent's rerack, the cups it sank.
 		Assert.Contains("GD: 0!!!!!!!!!LeftCup2XXX!!!6!!!RightCup4XXX", output);
@@ -149,7 +154,7 @@ public class TournamentTests
 		Play play = PlayMultiplayer();
 		// The opponent's device forced triple overtime: its marker rides back with our turn.
 		PlayerPrefs.SetString("GameData", "0!!!2!!!");
-		string output = Miss(play);
+		string output = Miss(play) + Miss(play);
 		Assert.Contains("alert: Triple Overtime! |", output);
 		output = HitAll(play);
 		Assert.Contains("alert: You Rock! |  So It's All up to " + SkillzBridge.OpponentName + " now...", output);
