@@ -172,9 +172,10 @@ internal static class Scenes
 				qualityThings.Add(cup);
 			}
 
-		Renderer(Make("BasementMeshController"), Texture("basementTable", 1024, 1024));
-		Add<MeshFilter>(GameObject.Find("BasementMeshController"));
-		Add<BasementMeshController>(GameObject.Find("BasementMeshController"));
+		GameObject basement = Make("BasementMeshController");
+		Renderer(basement, Texture("basementTable", 1024, 1024));
+		Add<MeshFilter>(basement);
+		Add<BasementMeshController>(basement);
 		Renderer(Make("aiPlayerImage"), Texture("aiPlayerImage", 512, 1024));
 		Renderer(Make("skillzPlayerImage"), Texture("skillzPlayerImage", 512, 1024));
 		for (int i = 0; i < 2; i++) Add<ParticleEmitter>(Make("Firework" + i, new Vector3(i * 8 - 4, 6, 0), new Vector3(1, 1, 1), null, "Firework"));
