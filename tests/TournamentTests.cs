@@ -110,13 +110,15 @@ public class TournamentTests
 	}
 
 	[Fact]
-	public void SinkingAllTenCupsHandsTheOpponentItsRebuttal()
+	public void SinkingAllTenCupsHandsTheOpponentItsRebuttalAndItsMissIsOurWin()
 	{
 		Play play = PlayMultiplayer();
-		string output = HitAll(play);
+		string output = HitAll(play) + play.Run("wait 1.5");
 		Assert.Contains("alert: Nailed it! |  Great Job, but you havn't won just yet... " + SkillzBridge.OpponentName + " can still force an overtime", output);
 		Assert.DoesNotContain("You Rock!", output);
 		Assert.Equal(10, PlayerPrefs.GetInt("cupsSunkSkillz"));
+		Assert.Contains("log: Tournament match over, result 1", output);
+		Assert.Equal("Splash", Find<GameController>("GameControl").GetGameState());
 	}
 
 	[Fact]
@@ -135,7 +137,8 @@ public class TournamentTests
 			output = HitAll(play);
 			Assert.Contains("alert: " + forced[level] + " |", output);
 			Assert.Contains("NEW GD: 0!!!" + markers[level] + "!!!", output);
-			Assert.Contains("alert: " + overtime[level] + " |", output);
+			// The opponent's device sets the round up: its alert is not ours.
+			Assert.DoesNotContain("alert: " + overtime[level] + " |", output);
 			Assert.StartsWith("0!!!" + letters[level] + "!!!3!!!", PlayerPrefs.GetString("GameData"));
 			// Three cups a side: seven sunk on each.
 			Assert.True(Sunk("LeftCup6") && !Sunk("LeftCup7") && Sunk("RightCup6") && !Sunk("RightCup7"));
