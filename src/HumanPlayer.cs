@@ -95,7 +95,7 @@ public class HumanPlayer : Player{
 		// Human Player controls turn by turn
 		// Hold and charge ball, swat opponent ball, remove enemy cup
 		
-		if( !isHoldingBall )
+		if( !isHoldingBall && isMyTurn )
 			simpleBall.SetPosition( throwPosition );
 			
 		base.Update();
@@ -209,7 +209,7 @@ public class HumanPlayer : Player{
 						SetCharge(chargePower, lastScreenPoint);
 					}
 				}
-				else if(Input.GetMouseButtonUp(0) && isHoldingBall && isInputEnabled){
+				else if(Input.GetMouseButtonUp(0) && isHoldingBall && isInputEnabled && !isCursorOverInput){
 					
 					// Release Ball
 					lastScreenPoint = screenPoint;

@@ -732,6 +732,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         if (!(thrower == null))
         {
             Player me = GetMe();
+            bool rerackShown = false;
             // The re-rack button shows on the local human's turn if the player can re-rack or the
             // "canRerack" pref is "true". The first time, a one-off alert explains the button.
             if (me.IsHuman() && me.IsTurn() && !me.IsAcrossNetwork() && (me.CanRerack() || PlayerPrefs.GetString("canRerack") == "true"))
@@ -742,6 +743,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
                     EtceteraAndroid.showAlert("Re-Racking", "When you are able to re-rack (which is now), a button will appear in the upper right corner. Press it to re-rack the cups. Only 2 allowed per game!", "Got It!");
                 }
                 DrawRerackButton(me.GetComponent(typeof(HumanPlayer)) as HumanPlayer);
+                rerackShown = true;
             }
             if (!isNetworked)
             {
@@ -756,11 +758,12 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
                     menuController.PlayClick();
                 }
             }
-            Vector2 mousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-            // While the pointer is over the pause button, the human's input is marked as over the
-            // UI and the ball is returned to its last position. This keeps a press on the button
-            // from turning into a throw.
-            if (playingPauseForfeit.Contains(mousePos) && !(thrower == null) && thrower.IsHuman() && thrower.IsTurn() && !ball.IsThrown() && !thrower.CanRemoveOpponentCup())
+            // The pointer is measured from the bottom, the buttons' rects from the top.
+            Vector2 mousePos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+            // While the pointer is over the pause button or the shown re-rack button, the human's
+            // input is marked as over the UI and the ball is returned to its last position. This
+            // keeps a press on the button from turning into a throw.
+            if ((playingPauseForfeit.Contains(mousePos) || (rerackShown && playingRerack.Contains(mousePos))) && !(thrower == null) && thrower.IsHuman() && thrower.IsTurn() && !ball.IsThrown() && !thrower.CanRemoveOpponentCup())
             {
                 humanPlayer = (thrower.GetComponent(typeof(HumanPlayer)) as HumanPlayer);
                 humanPlayer.SetIsCursorOverInput(true);

@@ -80,4 +80,46 @@ public class MatchTests
 		Assert.Equal("Corey", Match.Computer.GetName());
 		Assert.Equal(10, Match.Human.GetCupsLeft());
 	}
+
+	[Fact]
+	public void TappingPauseOnOurThrowPausesWithoutThrowingAndAfterResumeAThrowFlies()
+	{
+		Play play = new Play();
+		play.Run(Match.ToOpponents + Match.StartAndSkip);
+		Match.HumanCanThrow(play);
+		int shots = Match.Human.numOfShots;
+		Assert.Contains("Set Game State to : Paused", play.Run("tap 100 60\nwait 1"));
+		Assert.False(Match.Ball.IsThrown());
+		Assert.Equal(shots, Match.Human.numOfShots);
+		play.Run("wait 1\ntap 540 1371\nwait 1.5\n" + Match.Miss + "wait 0.1");
+		Assert.Equal("Playing", Match.State);
+		Assert.True(Match.Ball.IsThrown());
+	}
+
+	[Fact]
+	public void ABouncedComputerBallOnOurEndIsSwattedByAPressOnItAndNotByOneFarFromIt()
+	{
+		Play play = new Play();
+		play.Run(Match.ToOpponents + Match.StartAndSkip);
+		Vector3 screen = Vector3.zero;
+		for (int turn = 0; turn < 12 && screen == Vector3.zero; turn++)
+		{
+			Match.HumanCanThrow(play);
+			play.Run(Match.Miss);
+			Match.Until(play, () => !Match.Human.IsTurn() && Match.Ball.IsThrown());
+			// Wait for the ball past its bounce, on our end (z < -8), well away from the throw spot's screen point (540, 1455).
+			for (int i = 0; i < 250 && Match.Ball.IsThrown() && !Match.Ball.IsDone() && screen == Vector3.zero; i++)
+			{
+				play.Run("wait 0.02");
+				Vector3 at = Camera.main.WorldToScreenPoint(Match.Ball.transform.position);
+				if (Match.Ball.DidBounce() && Match.Ball.transform.position.z < -8.5f && Screen.height - at.y > 1580) screen = at;
+			}
+		}
+		Assert.NotEqual(Vector3.zero, screen);
+		play.Run("press 540 1455\nrelease");
+		Assert.False(Match.Ball.WasSwatted());
+		screen = Camera.main.WorldToScreenPoint(Match.Ball.transform.position);
+		play.Run("press " + (int)screen.x + " " + (int)(Screen.height - screen.y) + "\nrelease");
+		Assert.True(Match.Ball.WasSwatted());
+	}
 }
