@@ -713,12 +713,11 @@ public class DataController : MonoBehaviour
 
 	/// <summary>
 	/// Read the music flag before DeleteAll, because DeleteAll wipes every key, including this one.
-	/// If "Music On" was never stored, GetInt yields 0, so after the erase music reads as off, even
-	/// though GetMusicOn treats a missing key as on.
+	/// It is kept as GetMusicOn reads it, so a choice never stored stays on after the erase.
 	/// </summary>
 	public virtual void EraseAllData() {
 		int ms = 0;
-		ms = PlayerPrefs.GetInt("Music On");
+		ms = GetMusicOn() ? 1 : 0;
 		
 		PlayerPrefs.DeleteAll();
 		

@@ -141,7 +141,7 @@ public class MenuOptions : MyMenu, ReceiveGameStates
 			var num = 0;
 			// Read before DeleteAll wipes every key, so the music choice survives the reset;
 			// moving this line after the wipe would lose it.
-			num = UnityEngine.PlayerPrefs.GetInt("Music On");
+			num = this.dataController.GetMusicOn() ? 1 : 0;
 			UnityEngine.PlayerPrefs.DeleteAll();
 			UnityEngine.PlayerPrefs.SetInt("Music On", num);
 			// Scene 0 is reloaded so every component starts again from the emptied preferences.

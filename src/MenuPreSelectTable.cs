@@ -163,7 +163,7 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 
 		// This holds the last saved table index. A fresh install has no key, so it reads 0, the
 		// first free table.
-		currentTable = PlayerPrefs.GetInt("CustomizedTable");
+		currentTable = originalTable = PlayerPrefs.GetInt("CustomizedTable");
 	}
 	
 	public virtual void Start(){
@@ -298,7 +298,8 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 				// tables.
 				i = currentTable - tableTextureNames.Length;
 				Product currentProduct = (purchasableTables[i] as Product);
-				if(!currentProduct.isPurchased){
+				// A purchase is saved as the pref named by the product's id, which the locks read.
+				if(PlayerPrefs.GetInt(currentProduct.id.ToLower()) != 1){
 					boughtIt = false;	
 				}else{
 					boughtIt = true;
@@ -534,10 +535,10 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 				page = 0;
 			}	
 			
-			// This free table leaves currentSelectedIAPTable as it was. The Continue gate then
-			// uses whatever key was stored before.
+			// Like every free table, this one clears the Continue gate's product key.
 			if(GUI.Button(MyAnimations.SineInFromLeft(table1,animationFrame),table4Texture,menuData.guiSkin.box)){
 				currentTable = 4;				
+				PlayerPrefs.SetString("currentSelectedIAPTable","None");
 				tableAnimator.AnimateLeft(GetTable(currentTable));
 			}
 			
@@ -914,8 +915,8 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 		// off. GetInt reads a missing key as 0, so an unbought table keeps it greyed out.
 		if(PlayerPrefs.GetString("currentSelectedIAPTable") != "None" && PlayerPrefs.GetInt(PlayerPrefs.GetString("currentSelectedIAPTable")) == 0 && tablesUnlockedB != true)GUI.enabled = false;
 		if(GUI.Button(MyAnimations.SineInFromRight(newForward,animationFrame),continueTexture,menuData.guiSkin.box)){	
-			// Only a usable table is saved. Otherwise the preview goes back to the last table
-			// confirmed in this session, index 0 if none has been.
+			// Only a usable table is saved. Otherwise the preview goes back to the last saved
+			// table, index 0 if none has been.
 			if(GetTable(currentTable) != lockedTableName && GetTable(currentTable) != downloadingTableName){
 				PlayerPrefs.SetInt("CustomizedTable",currentTable);
 				// The index and the texture path are saved together, so later readers get either

@@ -88,6 +88,11 @@ public class MenuTests
 		Assert.False(PlayerPrefs.HasKey("CustomizedTable"));
 		Assert.True(PlayerPrefs.HasKey("Music On"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Music On"));
+
+		// With no choice saved music is on, and a reset keeps it on.
+		play = new Play();
+		play.Run("wait 2\ntap 540 1217\nwait 1.5\ntap 870 1620\nalert Yes\nwait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("Music On"));
 	}
 
 	[Fact]
@@ -236,6 +241,32 @@ public class MenuTests
 		Assert.Contains("Set Game State to : Splash", output);
 		Assert.Equal(10, PlayerPrefs.GetInt("CustomizedTable"));
 		Assert.Equal("hotTable1", PlayerPrefs.GetString("CustomizedTableString"));
+	}
+
+	[Fact]
+	public void TheTableScreenKeepsTheSavedTableFreesContinueOnTableFourAndMarksABoughtTable()
+	{
+		Play play = new Play();
+		PlayerPrefs.SetInt("CustomizedTable", 3);
+		PlayerPrefs.SetString("CustomizedTableString", "Tables/Table4");
+		Application.LoadLevel("Game");
+		// A later run: a locked table's preview, then Continue, puts the saved table back for the next match.
+		Assert.Contains("alert: Locked Table!", play.Run("wait 2\ntap 540 1060\nwait 1.5\ntap 270 1220\nalert OK\nwait 3\ntap 870 1620\nwait 1.5"));
+		GameRules rules = Get<GameRules>("GameRules");
+		Assert.Equal("Tables/Table4", typeof(GameRules).GetField("myTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(rules));
+		Assert.Equal(3, PlayerPrefs.GetInt("CustomizedTable"));
+
+		// An unbought table's preview greys Continue; the free table 4 on the second page frees it.
+		string output = play.Run("tap 540 1060\nwait 1.5\ntap 540 700\nwait 3\ntap 1020 960\ntap 270 696\nwait 3\ntap 870 1620\nwait 1.5");
+		Assert.Contains("store: purchase hottable1: unpaid", output);
+		Assert.Contains("Set Game State to : Splash", output);
+		Assert.Equal(4, PlayerPrefs.GetInt("CustomizedTable"));
+
+		// A paid table gets its check mark.
+		UnityEngine.Purchasing.UnityPurchasing.testPays = true;
+		output = play.Run("tap 540 1060\nwait 1.5\ntap 60 960\ntap 540 700\nwait 0.2\nscreen");
+		Assert.Contains("store: purchase hottable1: paid", output);
+		Assert.Contains("checkTexture", output);
 	}
 
 	[Fact]
