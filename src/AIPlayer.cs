@@ -104,7 +104,7 @@ public class AIPlayer : Player
 			
 		cupRemoveObj = cupRemoveObj.transform.parent.gameObject;
 		GameObject[] cups = null;
-		cups = GameObject.FindGameObjectsWithTag("RightSideCup");
+		cups = GameObject.FindGameObjectsWithTag(isOnLeftSideOfTable ? "RightSideCup" : "LeftSideCup");
 		// This is an exchange sort by cup name, so the table order follows the name order.
 		for(int h = 0; h < cups.Length; h++)
 		{		
@@ -230,7 +230,7 @@ public class AIPlayer : Player
 			}
 		}
 
-		if(CanRerack() && cupsLeft <= 3 && startingCups != 4 || (testLevelA >= 3 && !rerackedFour))
+		if(CanRerack() && cupsLeft <= 4 && startingCups != 4 || (testLevelA >= 3 && !rerackedFour))
 		{	
 			if(startingCups-cupsSank == 4)
 			{

@@ -124,9 +124,7 @@ public class BallController : MonoBehaviour, Resets
 		GetComponent<Rigidbody>().angularVelocity = originalAngularVelocity;
 		GetComponent<Rigidbody>().WakeUp();
 		GetComponent<Rigidbody>().velocity = originalVelocity;
-		// Angular velocity is set from the starting linear velocity here, after the line above set
-		// it from the starting angular velocity.
-		GetComponent<Rigidbody>().angularVelocity = originalVelocity;
+		GetComponent<Rigidbody>().angularVelocity = originalAngularVelocity;
 		GetComponent<Rigidbody>().useGravity = false;
 		
 		secondsStuck = 0;

@@ -32,9 +32,9 @@ public class CullingScript : MonoBehaviour
 		MeshQualityController mesh = GetComponentInChildren(typeof(MeshQualityController)) as MeshQualityController;
 		//we want to set the effect in all the child objects
 		if(mesh == null || mesh.CanEnableRenderer()) {
-			Renderer[] all = GetComponentsInChildren(typeof(Renderer)) as Renderer[];
+			Component[] all = GetComponentsInChildren(typeof(Renderer));
 			for(int i = 0, l = all.Length; i < l; i++) {
-				all[i].enabled = use;
+				((Renderer)all[i]).enabled = use;
 			}
 		}
 	}

@@ -54,7 +54,7 @@ public class CupMeshQualityController : MonoBehaviour, ReceiveQualityStates
 
 	public virtual bool CanEnableRenderer()
 	{
-		// Only sunk cups above the disable threshold may be re-enabled by culling.
-		return cup.IsSank() && currentState > disableEmptyCupAt;
+		// Filled cups always may be re-enabled by culling; sunk cups only above the disable threshold.
+		return !cup.IsSank() || currentState > disableEmptyCupAt;
 	}
 }

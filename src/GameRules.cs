@@ -633,7 +633,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 		useOscillation = useOsc;
 		bonusShots = bs;
 		
-		this.SetUseTracer(useTracer);
+		this.SetUseTracer(canUseTracer);
 		
 		// Player 1 throws first and is assumed to be on the left, so the right-side tag is passed
 		// here.

@@ -245,9 +245,9 @@ public class HumanPlayer : Player{
 			if(screenPos.x > mousePos.x - 80 && screenPos.x < mousePos.x + 80 && screenPos.y > mousePos.y - 80 && screenPos.y < mousePos.y + 80){
 				
 				float distX = mousePos.x - screenPos.x;
-				float distY = mousePos.y - mousePos.y;
+				float distY = mousePos.y - screenPos.y;
 				
-				float sqrdDistXSqrdY = Mathf.Sqrt( (distX * distX) - (distY * distY) );
+				float sqrdDistXSqrdY = Mathf.Sqrt( (distX * distX) + (distY * distY) );
 				
 				
 				// get 3D world position with z coordinate from screen

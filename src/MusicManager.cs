@@ -67,18 +67,19 @@ public class MusicManager : MonoBehaviour, ReceiveGameStates {
 
 	public void PlayMusic(AudioSource[] music, int setting) {
 		int ii;
+		AudioSource chosen = setting < music.Length ? music[setting] : null;
 		// Stops every other track; the chosen one keeps playing when reselected.
 		for (ii = 0; ii < menuMusic.Length; ii++) {
 			if (menuMusic[ii] == null) continue;
-			if (menuMusic[ii] != music[setting] || shouldPlayMusic == false) menuMusic[ii].Stop();
+			if (menuMusic[ii] != chosen || shouldPlayMusic == false) menuMusic[ii].Stop();
 		}
 		for (ii = 0; ii < gamePlayingMusic.Length; ii++) {
 			if (gamePlayingMusic[ii] == null) continue;
-			if (gamePlayingMusic[ii] != music[setting] || shouldPlayMusic == false) gamePlayingMusic[ii].Stop();
+			if (gamePlayingMusic[ii] != chosen || shouldPlayMusic == false) gamePlayingMusic[ii].Stop();
 		}
 		for (ii = 0; ii < gameOverMusic.Length; ii++) {
 			if (gameOverMusic[ii] == null) continue;
-			if (gameOverMusic[ii] != music[setting]) gameOverMusic[ii].Stop();
+			if (gameOverMusic[ii] != chosen || shouldPlayMusic == false) gameOverMusic[ii].Stop();
 		}
 		
 		// Play only if not already playing, so a repeat call never restarts it.

@@ -33,7 +33,8 @@ public class PathFollower : MonoBehaviour {
 		//assign the starting node
 		startNode = node;
 		//Get the next node
-		node = node.nextNode;
+		if (node != null)
+			node = node.nextNode;
 		//get the start position
 		startPosition = transform.position;
 		//get the start facing
@@ -69,7 +70,7 @@ public class PathFollower : MonoBehaviour {
 					SetNextNode(node.nextNode);
 			}
 
-		} else { //Else we are moving the object with a rigidbody
+		} else if (node != null && node.gameObject != null) { //Else we are moving the object with a rigidbody
 			//Do the same lerp to determin the next position
 			Vector3 currentPosition = Vector3.Lerp(startPosition, node.gameObject.transform.position, time / distance * speed);
 
@@ -78,7 +79,14 @@ public class PathFollower : MonoBehaviour {
 				(time + Time.deltaTime) / distance * speed);
 
 			//set the velocity which will guide the physics engine
-			GetComponent<Rigidbody>().velocity = currentPosition - nextPosition;
+			GetComponent<Rigidbody>().velocity = nextPosition - currentPosition;
+
+			//Increment the time that has been passed
+			time = time + Time.deltaTime;
+
+			//if we are done moving set the next node
+			if ((time / distance * speed) >= 1)
+				SetNextNode(node.nextNode);
 		}
 	}
 	
@@ -116,7 +124,7 @@ public class PathFollower : MonoBehaviour {
 			//set the angle difference between the current facing to the next nodes facing
 			angle = Quaternion.Angle(startRotation, node.gameObject.transform.rotation);
 		} else {
-			// Without a node the transform branch of Update stops moving.
+			// Without a node Update stops moving the object.
 			node = null;
 		}
 	}

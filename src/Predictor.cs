@@ -66,12 +66,12 @@ public class Predictor {
 		
 		recordSwitch = 0;
 		
-		history.Add(new Vector4(position.x, position.y, position.z, Time.timeSinceLevelLoad));
-		
 		// The window fills with the first samples only; later ones wait in history until PredictAt
 		// slides the window.
 		if (current.Count < maxCurrent){
 			current.Add(new Vector4(position.x, position.y, position.z, Time.timeSinceLevelLoad));
+		} else {
+			history.Add(new Vector4(position.x, position.y, position.z, Time.timeSinceLevelLoad));
 		}
 	}
 	

@@ -25,9 +25,9 @@ public class RenderWhilePlaying : MonoBehaviour, ReceiveGameStates
 		}
 
 		//we want to set the effect in all the child objects
-		Renderer[] all = GetComponentsInChildren(typeof(Renderer)) as Renderer[];
+		Component[] all = GetComponentsInChildren(typeof(Renderer));
 		for(int j = 0, m = all.Length; j < m; j++) {
-			all[j].enabled = use;
+			((Renderer)all[j]).enabled = use;
 		}
 	}
 }

@@ -3,8 +3,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Plain ball state with dirty tracking: each setter keeps the previous value, so IsDirty reports
-/// any change since the last Clean.
+/// Plain ball state with dirty tracking: Clean keeps the values, so IsDirty reports any change
+/// since the last Clean.
 /// </summary>
 [System.Serializable]
 public class SimpleBall
@@ -46,39 +46,31 @@ public class SimpleBall
 	//setters
 	public virtual void SetIsDone(bool isd)
 	{
-		// Only the value just before the latest set is kept, so setting a value twice and then
-		// back again makes the ball look clean.
-		lastIsDone = isDone;
 		isDone = isd;
 	}
 
 	public virtual void SetWasSwatted(bool ws)
 	{
-		lastWasSwatted = wasSwatted;
 		wasSwatted = ws;
 	}
 
 	public virtual void SetDidBounce(bool db)
 	{
-		lastDidBounce = didBounce;
 		didBounce = db;
 	}
 
 	public virtual void SetIsThrown(bool @is)
 	{
-		lastIsThrown = isThrown;
 		isThrown = @is;
 	}
 
 	public virtual void SetPosition(Vector3 pos)
 	{
-		lastPosition = position;
 		position = pos;
 	}
 
 	public virtual void SetForceToAdd(Vector3 fta)
 	{
-		lastForceToAdd = forceToAdd;
 		forceToAdd = fta;
 	}
 

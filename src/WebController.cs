@@ -128,12 +128,12 @@ public virtual IEnumerator ShowInt()
         		
 			if(adCounter >= 15)
 			{
-        			// The loop never yields, so all of its at most 25 checks happen in the same
-        			// frame.
+        			// Each of the at most 25 checks waits a frame for the ad to get ready.
         			while((!Advertisement.isInitialized || !Advertisement.IsReady()) && waitLimit > 0)
 				{
 					Debug.Log(Advertisement.IsReady() + " | " + Advertisement.isInitialized + " | Wait: " + waitLimit);
         				waitLimit--;
+					yield return null;
 				}
 				if(Advertisement.IsReady())
 				{
@@ -165,8 +165,8 @@ public virtual IEnumerator ShowInt()
     
         
         
-        // The coroutine ends without any steps.
-        return new object[0].GetEnumerator();
+        // The coroutine ends here; it only waits while the ad gets ready.
+        yield break;
 
 	}
 	

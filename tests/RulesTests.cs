@@ -138,6 +138,25 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void TheComputerReracksTheHumansLastFourCupsWhenItHasFourLeftToo()
+	{
+		Play play = StartAgainstSue();
+		for (int i = 0; i < 6; i++)
+		{
+			Match.Rules.SinkCup("RightPlayer1", "LeftPlayer1", "LeftCup" + i, true);
+			Match.Rules.SinkCup("LeftPlayer1", "RightPlayer1", "RightCup" + i, true);
+		}
+		Match.HumanCanThrow(play);
+		play.Run(Match.Miss + "wait 1");
+		Match.HumanCanThrow(play);
+		play.Run(Match.Miss);
+		Match.Until(play, () => Match.Computer.IsTurn());
+		play.Run("wait 1.5");
+		List<Vector3> four = Match.Computer.GetPositionArray(4);
+		for (int i = 0; i < 4; i++) Assert.Equal(new Vector3(four[i].x, four[i].y, -four[i].z), GameObject.Find("RightCup" + (6 + i)).transform.position);
+	}
+
+	[Fact]
 	public void ABounceShotLetsTheHumanTapAnOpponentCupAway()
 	{
 		Play play = StartAgainstSue();
