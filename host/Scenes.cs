@@ -78,7 +78,6 @@ internal static class Scenes
 		loader.loadingScreen = Enumerable.Range(0, 5).Select(i => Texture("loadingScreen" + i, 64, 64)).ToArray();
 		loader.loadingEmpty = Enumerable.Range(0, 5).Select(i => Texture("loadingEmpty" + i, 64, 64)).ToArray();
 		loader.loadingFull = Enumerable.Range(0, 5).Select(i => Texture("loadingFull" + i, 64, 64)).ToArray();
-		loader.progressBar = loader.progressBar.Concat(new[] { new Rect(0, 680, 768, 80) }).ToArray();
 		AddAppstore();
 	}
 

@@ -187,9 +187,8 @@ public class DataController : MonoBehaviour
 		if(PlayerPrefs.HasKey(name+" Over Times Won"))   
 			currentOTWins      = PlayerPrefs.GetInt(name+" Over Times Won"); 
 
-		// This substring check keeps the name from being appended twice to a list that already
-		// holds it.
-		if(names.IndexOf(name) < 0) {
+		// This check keeps the name from being appended twice to a list that already holds it.
+		if(("," + names).IndexOf("," + name + ",") < 0) {
 			names += name+",";
 		}
 		
@@ -289,7 +288,7 @@ public class DataController : MonoBehaviour
 	
 
 		if(names != null) {
-			if(names.IndexOf(name) < 0) {
+			if(("," + names).IndexOf("," + name + ",") < 0) {
 				names += name+",";
 			}
 		}
@@ -429,7 +428,7 @@ public class DataController : MonoBehaviour
 		if(name == "RightPlayer1") {
 			string s = GetProfileName();
 			if(s == string.Empty) s = PlayerPrefs.GetString(name+" Default Name");
-			return (s != null) ? s : "Barney";
+			return (s != string.Empty) ? s : "Barney";
 		}
 		else if(name == "LeftPlayer1") {
 			return "Gordon";

@@ -7,7 +7,7 @@ public class LoadLevelWithScreen : MonoBehaviour {
 	public Texture2D[] loadingScreen;
 	public Texture2D[] loadingEmpty;
 	public Texture2D[] loadingFull;
-	public Rect[] progressBar = new Rect[] {new Rect(0,200,240,40),new Rect(0,270,320,50),new Rect(0,340,400,60),new Rect(0,530,600, 70)};
+	public Rect[] progressBar = new Rect[] {new Rect(0,200,240,40),new Rect(0,270,320,50),new Rect(0,340,400,60),new Rect(0,530,600, 70),new Rect(0,680,768,80)};
 	
 	public string levelToLoad = "Next Level";
 	public float waitTime;
@@ -63,8 +63,8 @@ public class LoadLevelWithScreen : MonoBehaviour {
         float loadingScale = 1;
         
 		if (loadsHorizontally) {
-			// Fill fraction, e.g. waitTime 4 and Time.time 1 gives a quarter-width bar.
-			totalScale = Time.time/waitTime;
+			// Fill fraction, e.g. waitTime 4 and one second since the load gives a quarter-width bar.
+			totalScale = Time.timeSinceLevelLoad/waitTime;
 	        GUI.Box(new Rect(progressBar[resolutionIndex].x, progressBar[resolutionIndex].y, progressBar[resolutionIndex].width, progressBar[resolutionIndex].height), loadingEmpty[resolutionIndex], guiSkin.box);
 	        // Clipping group: only totalScale of the full bar's width shows.
 	        GUI.BeginGroup(new Rect(progressBar[resolutionIndex].x, progressBar[resolutionIndex].y, progressBar[resolutionIndex].width * totalScale, progressBar[resolutionIndex].height));
@@ -73,7 +73,7 @@ public class LoadLevelWithScreen : MonoBehaviour {
 		}
 		else {
 			// Vertical mode shrinks the empty overlay's height, uncovering the full bar below it.
-			loadingScale = 1 - Time.time/waitTime;
+			loadingScale = 1 - Time.timeSinceLevelLoad/waitTime;
 	        GUI.Box(new Rect(progressBar[resolutionIndex].x, progressBar[resolutionIndex].y, progressBar[resolutionIndex].width, progressBar[resolutionIndex].height), loadingFull[resolutionIndex], guiSkin.box);
 	        GUI.BeginGroup(new Rect(progressBar[resolutionIndex].x, progressBar[resolutionIndex].y, progressBar[resolutionIndex].width, progressBar[resolutionIndex].height * loadingScale));
 	        GUI.Box(new Rect(0,0,progressBar[resolutionIndex].width, progressBar[resolutionIndex].height), loadingEmpty[resolutionIndex], guiSkin.box);

@@ -125,8 +125,13 @@ public class Menu1Player : MyMenu {
 		playerIsHuman[0] = true;
 		iAPManager = GameObject.Find("IAPManager").GetComponent(typeof(IAPManager)) as IAPManager;
 		gameRules.SelectAiPlayer(playerAIDifficulty[1]);
-		// The handler is added every time Start runs and is never removed here.
+		// The handler is added every time Start runs and removed when the menu is destroyed.
 		EtceteraAndroidManager.alertButtonClickedEvent +=  alertButtonClicked;
+	}
+
+	public virtual void OnDestroy()
+	{
+		EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClicked;
 	}
 	public virtual void alertButtonClicked( string text )
 	{

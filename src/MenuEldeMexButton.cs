@@ -36,16 +36,6 @@ public class MenuEldeMexButton : MyMenu
     public MenuEldeMexButton()
     {
         //Set some defaults
-        this.height = Screen.height * 0.07f;
-        this.width = height * 2.14f;
-        this.widthB = height * 2.42f;
-        this.widthC = Screen.width + 10;
-
-        this.mainMenuFacebook = new Rect(0, 0, width, height);
-		this.eldeMexButton = new Rect(Screen.width-width, 0, width, height );
-        this.mainMenuButton = new Rect(0, 0, widthB, height);
-        this.topTextureRec = new Rect(0, 0, widthC, height);
-
         website = "http://store.example/Store/index.html";
 		this.websiteFacebook = "http://social.example/GamePage";
         backText = "Back";
@@ -56,6 +46,17 @@ public class MenuEldeMexButton : MyMenu
 	public override void Awake ( )
 	{
 		base.Awake ();
+
+        // The screen may not be read in a constructor, so the sizes are set here.
+        this.height = Screen.height * 0.07f;
+        this.width = height * 2.14f;
+        this.widthB = height * 2.42f;
+        this.widthC = Screen.width + 10;
+
+        this.mainMenuFacebook = new Rect(0, 0, width, height);
+		this.eldeMexButton = new Rect(Screen.width-width, 0, width, height );
+        this.mainMenuButton = new Rect(0, 0, widthB, height);
+        this.topTextureRec = new Rect(0, 0, widthC, height);
 
         sendToGameObject = this.gameObject;
 		gameController = GameObject.Find("GameControl").GetComponent(typeof(GameController)) as GameController;
@@ -75,6 +76,7 @@ public class MenuEldeMexButton : MyMenu
 			webController.GoogleAnalytics("Navigation", "Press More Games");
             
             Prime31.EtceteraAndroid.showWebView( website );
+            webViewOpen = true;
 		}
 
         if (gameController.GetGameState() == "Splash")

@@ -77,9 +77,14 @@ public class MenuGameOver : MenuStats
         willDrawStats = false;
         didBeatGame = false;
         shownSkillzGameOver = false;
-        // Subscribed in Start with no matching unsubscribe, so each Start adds another handler to
-        // the static event.
+        // Subscribed in Start and removed in OnDestroy, so the static event holds no handler of a
+        // destroyed menu.
         EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
+    }
+
+    public virtual void OnDestroy()
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClicked;
     }
 
     /// <summary>

@@ -134,6 +134,11 @@ public class MenuOptions : MyMenu, ReceiveGameStates
 		EtceteraAndroidManager.alertButtonClickedEvent += new Action<string>(this.alertButtonClicked);
 	}
 
+	public virtual void OnDestroy()
+	{
+		EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClicked;
+	}
+
 	public virtual void alertButtonClicked(string text)
 	{
 		if (text == "Yes")

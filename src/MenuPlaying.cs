@@ -237,6 +237,11 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         EtceteraAndroidManager.alertButtonClickedEvent += new Action<string>(alertButtonClicked);
     }
 
+    public virtual void OnDestroy()
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClicked;
+    }
+
     /// <summary>
     /// Each tutorial button label opens the next alert, giving a chain from "Begin" to "Step 8" to
     /// "Done". Renaming a button label breaks the chain. "Skip Tutorial" and "Done" match no branch
@@ -313,8 +318,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// <summary>
     /// Picks the local player. In a networked game it is the one player who is not across the
     /// network. Offline it is the single human, or the human whose turn it is when both are human.
-    /// It returns null for any other mix, and DrawPlaying calls methods on the result without a
-    /// null check.
+    /// It returns null for any other mix, and DrawPlaying then shows no re-rack button.
     /// </summary>
     public virtual Player GetMe()
     {
@@ -735,7 +739,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
             bool rerackShown = false;
             // The re-rack button shows on the local human's turn if the player can re-rack or the
             // "canRerack" pref is "true". The first time, a one-off alert explains the button.
-            if (me.IsHuman() && me.IsTurn() && !me.IsAcrossNetwork() && (me.CanRerack() || PlayerPrefs.GetString("canRerack") == "true"))
+            if (me != null && me.IsHuman() && me.IsTurn() && !me.IsAcrossNetwork() && (me.CanRerack() || PlayerPrefs.GetString("canRerack") == "true"))
             {
                 if (PlayerPrefs.GetString("firstRerack") != "true")
                 {

@@ -173,6 +173,10 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 		Prime31.EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
 		
 	}
+
+	public virtual void OnDestroy(){
+		Prime31.EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClicked;
+	}
 	
 	/// <summary>
 	/// Each caption must equal, character for character, the button label passed to showAlert in

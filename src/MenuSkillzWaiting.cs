@@ -58,9 +58,14 @@ public class MenuSkillzWaiting : MyMenu
 	
 	public virtual void Start ()
 	{
-		// Subscribed here and never removed in this class, so an alert button press reaches this
-		// menu as long as the object lives.
+		// Subscribed here and removed in OnDestroy, so an alert button press reaches this menu as
+		// long as the object lives.
 		Prime31.EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
+	}
+
+	public virtual void OnDestroy()
+	{
+		Prime31.EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClicked;
 	}
 	
 	public virtual void alertButtonClicked( string text )

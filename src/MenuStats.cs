@@ -62,7 +62,7 @@ public class MenuStats : MyMenu
                 new UnityEngine.Rect(
                     statsStatsPagesScrollOffset.x,
                     statsStatsPagesScrollOffset.y, 
-                    105 * namesStats.Length,
+                    160 * namesStats.Length,
                     statsStatsPagesScrollOffset.height
                 )
             );
@@ -140,7 +140,36 @@ public class MenuStats : MyMenu
             int score = dataController.GetScore(nameForStats);
             retVal = 
                 ("Statistics for: " + nameForStats) + 
-                "\n\n";
+                "\n\n" +
+                "Score: " + score +
+                "\n" +
+                "\nGames Played: " + gamesPlayed +
+                "\nGames Won: " + gamesWon +
+                "\nWin Rate: " + (int)winPercent + "%" +
+                "\n" +
+                "\nOver Times Played: " + overTimesPlayed +
+                "\nOver Times Won: " + overTimesWon +
+                "\nOver Time Win Rate: " + (int)overTimeWinPercent + "%" +
+                "\n" +
+                "\nTotal Success Rate: " + (int)successTotalPercent + "%" +
+                "\n  Lob Success Rate: " + (int)successLobPercent + "%" +
+                "\n  Throw Success Rate: " + (int)successThrowPercent + "%" +
+                "\n  Bounce Success Rate: " + (int)successBouncePercent + "%" +
+                "\n" +
+                "\nTotal Shots: " + shots +
+                "\n  Lob Shots: " + lobShots + 
+                "\n  Throw Shots: " + throwShots +
+                "\n  Bounce Shots: " + bounceShots + 
+                "\n" +
+                "\nTotal Success Shots: " + successShots +
+                "\n  Lob Success Shots: " + lobSuccessShots + 
+                "\n  Throw Success Shots: " + throwSuccessShots +
+                "\n  Bounce Success Shots: " + bounceSuccessShots + 
+                "\n" +
+                "\nGreat Shots: " + greatShots +
+                "\nExcellent Shots: " + excellentShots +
+                "\n" + 
+                "\n";
             if(extended)
             {
                 int shotsCurrent = dataController.GetCurrentShots(nameForStats);

@@ -11,8 +11,8 @@ public class ProfileManager : MonoBehaviour
 	
     public virtual void Awake()
 	{
-		nameInUse  = GetName();
         profileName = PlayerPrefs.GetString("profileName");
+		nameInUse  = GetName();
 	} 
 
     /// <summary>
@@ -100,7 +100,7 @@ public class ProfileManager : MonoBehaviour
             currentNames = PlayerPrefs.GetString("Names");
         }
 
-        if(currentNames.IndexOf(key) < 0) 
+        if(("," + currentNames).IndexOf("," + key + ",") < 0) 
 		{
             currentNames = currentNames + key + ",";
         }

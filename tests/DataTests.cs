@@ -35,6 +35,10 @@ public class DataTests
 		Data().ReCalculateWins("Corey", 1, 1, 0, 0);
 		Data().ReCalculateWins("Bob", 1, 1, 0, 0);
 		Assert.Equal(new[] { "Bob", "Zed" }, Data().GetNames());
+		// A name inside a listed one is a name of its own.
+		Data().ReCalculateWins("Ze", 1, 0, 0, 0);
+		Data().ReCalculateShots("Bo", 1, 0, 0, 1, 0, 0, 0, 0, 0);
+		Assert.Equal(new[] { "Bo", "Bob", "Ze", "Zed" }, Data().GetNames());
 	}
 
 	[Fact]
@@ -71,6 +75,7 @@ public class DataTests
 		Assert.True(Data().GetUseTracer());
 		Assert.True(Data().GetAutoSave());
 		Assert.Equal(-1, Data().GetLastComputerVS("Ann"));
+		Assert.Equal("Barney", Data().GetDefaultName("RightPlayer1"));
 		Assert.False(Data().GetLastComputerWin("Ann"));
 		Data().SetMusicOn(false);
 		Assert.False(Data().GetMusicOn());
@@ -79,13 +84,19 @@ public class DataTests
 	[Fact]
 	public void CreatingAProfileMakesItCurrentAndListsIt()
 	{
-		new Play();
+		Play play = new Play();
 		ProfileManager profiles = GameObject.Find("ProfileManager").GetComponent<ProfileManager>();
 		profiles.CreateRecord("Ann", "12345", "ann@example.com");
 		profiles.CreateRecord("Bob", "54321", "bob@example.com");
-		Assert.Equal("Bob", PlayerPrefs.GetString("profileName"));
-		Assert.Equal("Bob", Data().GetProfileName());
-		Assert.Equal(new[] { "Ann", "Bob" }, profiles.GetNameList());
+		profiles.CreateRecord("An", "11111", "an@example.com");
+		Assert.Equal("An", PlayerPrefs.GetString("profileName"));
+		Assert.Equal("An", Data().GetProfileName());
+		Assert.Equal(new[] { "An", "Ann", "Bob" }, profiles.GetNameList());
 		Assert.Equal("12345", profiles.GetZipCode("Ann"));
+		// After a restart the current profile's own details are read.
+		GameHost.Start("Game", play.Output, play.DataPath);
+		profiles = GameObject.Find("ProfileManager").GetComponent<ProfileManager>();
+		Assert.Equal("11111", profiles.GetZipCode());
+		Assert.Equal("an@example.com", profiles.GetEmail());
 	}
 }

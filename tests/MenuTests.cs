@@ -155,12 +155,13 @@ public class MenuTests
 		SetMenu("MyStats");
 		Assert.Contains("Box 175 792 320 120 No Stats Yet", play.Run("wait 1.5\nscreen"));
 		PlayerPrefs.SetString("Names", "Zed,Ann,Sue,");
+		Get<DataController>("GameControl").ReCalculateWins("Ann", 2, 1, 0, 0);
 		SetMenu("Splash");
 		play.Run("wait 1");
 		SetMenu("MyStats");
 		string stats = play.Run("wait 1.5\nscreen\ntap 420 750\nwait 0.1\nscreen");
 		Assert.Contains("Toolbar 180 720 320 60 Ann|Zed [0]", stats);
-		Assert.Contains("Statistics for: Ann", stats);
+		Assert.Contains("Statistics for: Ann\n\nScore: 0\n\nGames Played: 2\nGames Won: 1\nWin Rate: 50%", stats);
 		Assert.Contains("Toolbar 180 720 320 60 Ann|Zed [1]", stats);
 		Assert.Contains("Statistics for: Zed", stats);
 		Assert.Contains("Set Game State to : StatsSelection", play.Run("tap 250 1150\nwait 1"));
