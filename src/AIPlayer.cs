@@ -69,14 +69,14 @@ public class AIPlayer : Player
 		else
 		{
 			// Random accuracy decrease based on AI's current blood alcohol
-			float newValue = bloodAlcoholContent;
+			float spread = bloodAlcoholContent;
 			float x;
 			float y;
 			float z;
-			newValue = newValue * 3 * 10 * (newValue * 3 * 10);
-			x = Random.Range(0, newValue) - (newValue * 0.5f);
-			y = Random.Range(0, newValue) - (newValue	* 0.5f);
-			z = Random.Range(0, newValue) - (newValue * 0.5f);
+			spread = spread * 3 * 10 * (spread * 3 * 10);
+			x = Random.Range(0, spread) - (spread * 0.5f);
+			y = Random.Range(0, spread) - (spread	* 0.5f);
+			z = Random.Range(0, spread) - (spread * 0.5f);
 			drunkAccuracy = new Vector3(x, y, z);
 		}
 		
@@ -195,20 +195,20 @@ public class AIPlayer : Player
 		
 		// Use RANDOM as hardness from AI          
 		int rand = UnityEngine.Random.Range(0, startingCups-cupsSank);
-		int rand2 = UnityEngine.Random.Range(0, 10);
+		int blockRoll = UnityEngine.Random.Range(0, 10);
 		lastShotAI = rand;
 		lastCupsSankAI = cupsSank;
 		if(testLevelA >= 0 && testLevelB >= 0)
 		{
 			rand = 0;
 			if(testLevelB == 1)
-				rand2 = 0;
+				blockRoll = 0;
 				
 			if(testLevelB == 2)
-				rand2 = 5;
+				blockRoll = 5;
 			
 			if(testLevelB == 3)
-				rand2 = 9;
+				blockRoll = 9;
 		}
 		// Use the WEIRD rerack --> put rest of balls in middle area of table
 		if(CanRerack() && startingCups != 10 || (testLevelA >= 1 && !rerackedTen))
@@ -264,11 +264,11 @@ public class AIPlayer : Player
 			yield break;
 
 		// Modify rand(which determines which throwing power we will be using (AI)) based on what row of cups we are going for
-		if(rand2 <= 4)
+		if(blockRoll <= 4)
 		{
 			rand = ((startingCups-cupsSank+1) * 0) + rand;
 		}
-		else if(rand2 >= 5 && rand2 <= 8)
+		else if(blockRoll >= 5 && blockRoll <= 8)
 		{
 			// startingCups-cupsSank+1-1 equals the number of cups left, which is the start of the
 			// second block in the table built for that rack.
@@ -319,174 +319,174 @@ public class AIPlayer : Player
 	/// </summary>
 	public virtual List<Vector3> GetPowerArrayAI(int cups)
 	{
-		List<Vector3> array_;
+		List<Vector3> powerArray;
 		if(cups == 10)
 		{
-			List<Vector3> array2 = null;
-			List<Vector3> array4 = null;
+			List<Vector3> highArc = null;
+			List<Vector3> midArc = null;
 			
-			array2 = new List<Vector3>();
+			highArc = new List<Vector3>();
 			
-			array2.Add(new Vector3(+5f, 780f, -412));
-			array2.Add(new Vector3(+12.5f, 780, -430));
-			array2.Add(new Vector3(-2.5f, 780, -430));
-			array2.Add(new Vector3(+20f, 780, -448));
-			array2.Add(new Vector3(+5f, 780, -448));
-			array2.Add(new Vector3(-10f, 780, -448));
-			array2.Add(new Vector3(+27.5f, 780, -466));
-			array2.Add(new Vector3(12.5f, 780, -466));
-			array2.Add(new Vector3(-2.5f, 780, -466));
-			array2.Add(new Vector3(-17.5f, 780, -466));
+			highArc.Add(new Vector3(+5f, 780f, -412));
+			highArc.Add(new Vector3(+12.5f, 780, -430));
+			highArc.Add(new Vector3(-2.5f, 780, -430));
+			highArc.Add(new Vector3(+20f, 780, -448));
+			highArc.Add(new Vector3(+5f, 780, -448));
+			highArc.Add(new Vector3(-10f, 780, -448));
+			highArc.Add(new Vector3(+27.5f, 780, -466));
+			highArc.Add(new Vector3(12.5f, 780, -466));
+			highArc.Add(new Vector3(-2.5f, 780, -466));
+			highArc.Add(new Vector3(-17.5f, 780, -466));
 			
-			array4 = new List<Vector3>();
-			array4.Add(new Vector3(5, 400, -730));
-			array4.Add(new Vector3(19, 400, -745));
-			array4.Add(new Vector3(-11, 400, -745));
-			array4.Add(new Vector3(38, 400, -780));
-			array4.Add(new Vector3(5, 400, -780));
-			array4.Add(new Vector3(-25, 400, -780));
-			array4.Add(new Vector3(58, 400, -805));
-			array4.Add(new Vector3(23, 400, -805));
-			array4.Add(new Vector3(-11, 400, -805));
-			array4.Add(new Vector3(-40, 400, -805));
+			midArc = new List<Vector3>();
+			midArc.Add(new Vector3(5, 400, -730));
+			midArc.Add(new Vector3(19, 400, -745));
+			midArc.Add(new Vector3(-11, 400, -745));
+			midArc.Add(new Vector3(38, 400, -780));
+			midArc.Add(new Vector3(5, 400, -780));
+			midArc.Add(new Vector3(-25, 400, -780));
+			midArc.Add(new Vector3(58, 400, -805));
+			midArc.Add(new Vector3(23, 400, -805));
+			midArc.Add(new Vector3(-11, 400, -805));
+			midArc.Add(new Vector3(-40, 400, -805));
 			
-			List<Vector3> array3 = null;
+			List<Vector3> lowArc = null;
 			
-			array3 = new List<Vector3>();
-			array3.Add(new Vector3(5, -200, -770));
-			array3.Add(new Vector3(19, -200, -790));
-			array3.Add(new Vector3(-11, -200, -790));
-			array3.Add(new Vector3(38, -200, -810));
-			array3.Add(new Vector3(5, -200, -810));
-			array3.Add(new Vector3(-25, -200, -810));
-			array3.Add(new Vector3(58, -200, -830));
-			array3.Add(new Vector3(23, -200, -830));
-			array3.Add(new Vector3(-11, -200, -830));
-			array3.Add(new Vector3(-40, -200, -830));
+			lowArc = new List<Vector3>();
+			lowArc.Add(new Vector3(5, -200, -770));
+			lowArc.Add(new Vector3(19, -200, -790));
+			lowArc.Add(new Vector3(-11, -200, -790));
+			lowArc.Add(new Vector3(38, -200, -810));
+			lowArc.Add(new Vector3(5, -200, -810));
+			lowArc.Add(new Vector3(-25, -200, -810));
+			lowArc.Add(new Vector3(58, -200, -830));
+			lowArc.Add(new Vector3(23, -200, -830));
+			lowArc.Add(new Vector3(-11, -200, -830));
+			lowArc.Add(new Vector3(-40, -200, -830));
 			
-			array4.AddRange(array2);
-			array4.AddRange(array3);
-			array_ = array4;
+			midArc.AddRange(highArc);
+			midArc.AddRange(lowArc);
+			powerArray = midArc;
 		}
 		else if(cups == 6)
 		{
-			List<Vector3> array5 = null;
-			List<Vector3> array7 = null;
+			List<Vector3> highArc = null;
+			List<Vector3> midArc = null;
 			
-			array5 = new List<Vector3>();
+			highArc = new List<Vector3>();
 			
-			array5.Add(new Vector3(+5f, 780f, -430));
-			array5.Add(new Vector3(+12.5f, 780, -448));
-			array5.Add(new Vector3(-2.5f, 780, -448));
-			array5.Add(new Vector3(+20f, 780, 	-466));
-			array5.Add(new Vector3(+5f, 780, -466));
-			array5.Add(new Vector3(-10f, 780, -466));
+			highArc.Add(new Vector3(+5f, 780f, -430));
+			highArc.Add(new Vector3(+12.5f, 780, -448));
+			highArc.Add(new Vector3(-2.5f, 780, -448));
+			highArc.Add(new Vector3(+20f, 780, 	-466));
+			highArc.Add(new Vector3(+5f, 780, -466));
+			highArc.Add(new Vector3(-10f, 780, -466));
 			
-			array7 = new List<Vector3>();
-			array7.Add(new Vector3(5, 400, -745));
-			array7.Add(new Vector3(19, 400, -780));
-			array7.Add(new Vector3(-11, 400, -780));
-			array7.Add(new Vector3(38, 400, -805));
-			array7.Add(new Vector3(5, 400, -805));
-			array7.Add(new Vector3(-25, 400, -805));
+			midArc = new List<Vector3>();
+			midArc.Add(new Vector3(5, 400, -745));
+			midArc.Add(new Vector3(19, 400, -780));
+			midArc.Add(new Vector3(-11, 400, -780));
+			midArc.Add(new Vector3(38, 400, -805));
+			midArc.Add(new Vector3(5, 400, -805));
+			midArc.Add(new Vector3(-25, 400, -805));
 			
-			List<Vector3> array6 = null;
+			List<Vector3> lowArc = null;
 			
-			array6 = new List<Vector3>();
-			array6.Add(new Vector3(5, -200, -790));
-			array6.Add(new Vector3(19, -200, -810));
-			array6.Add(new Vector3(-11, -200, -810));
-			array6.Add(new Vector3(38, -200, -830));
-			array6.Add(new Vector3(5, -200, -830));
-			array6.Add(new Vector3(-25, -200, -830));
+			lowArc = new List<Vector3>();
+			lowArc.Add(new Vector3(5, -200, -790));
+			lowArc.Add(new Vector3(19, -200, -810));
+			lowArc.Add(new Vector3(-11, -200, -810));
+			lowArc.Add(new Vector3(38, -200, -830));
+			lowArc.Add(new Vector3(5, -200, -830));
+			lowArc.Add(new Vector3(-25, -200, -830));
 			
-			array7.AddRange(array5);
-			array7.AddRange(array6);
-			array_ = array7;
+			midArc.AddRange(highArc);
+			midArc.AddRange(lowArc);
+			powerArray = midArc;
 		}
 		else if(cups == 4)
 		{
-			List<Vector3> array8 = null;
-			List<Vector3> array10 = null;
+			List<Vector3> highArc = null;
+			List<Vector3> midArc = null;
 			
-			array8 = new List<Vector3>();
+			highArc = new List<Vector3>();
 			
-			array8.Add(new Vector3(+5f, 780f, -430));
-			array8.Add(new Vector3(+12.5f, 780, -448));
-			array8.Add(new Vector3(-2.5f, 780, -448));
-			array8.Add(new Vector3(+5f, 780, -466));
+			highArc.Add(new Vector3(+5f, 780f, -430));
+			highArc.Add(new Vector3(+12.5f, 780, -448));
+			highArc.Add(new Vector3(-2.5f, 780, -448));
+			highArc.Add(new Vector3(+5f, 780, -466));
 			
-			array10 = new List<Vector3>();
-			array10.Add(new Vector3(5, 400, -745));
-			array10.Add(new Vector3(19, 400, -780));
-			array10.Add(new Vector3(-11, 400, -780));
-			array10.Add(new Vector3(5, 400, -805));
+			midArc = new List<Vector3>();
+			midArc.Add(new Vector3(5, 400, -745));
+			midArc.Add(new Vector3(19, 400, -780));
+			midArc.Add(new Vector3(-11, 400, -780));
+			midArc.Add(new Vector3(5, 400, -805));
 			
-			List<Vector3> array9 = null;
+			List<Vector3> lowArc = null;
 			
-			array9 = new List<Vector3>();
-			array9.Add(new Vector3(5, -200, -790));
-			array9.Add(new Vector3(19, -200, -810));
-			array9.Add(new Vector3(-11, -200, -810));
-			array9.Add(new Vector3(5, -200, -830));
+			lowArc = new List<Vector3>();
+			lowArc.Add(new Vector3(5, -200, -790));
+			lowArc.Add(new Vector3(19, -200, -810));
+			lowArc.Add(new Vector3(-11, -200, -810));
+			lowArc.Add(new Vector3(5, -200, -830));
 			
-			array10.AddRange(array8);
-			array10.AddRange(array9);
-			array_ = array10;
+			midArc.AddRange(highArc);
+			midArc.AddRange(lowArc);
+			powerArray = midArc;
 		}
 		else if(cups == 3)
 		{
-			List<Vector3> array11 = null;
-			List<Vector3> array12 = null;
-			List<Vector3> array13 = null;
+			List<Vector3> highArc = null;
+			List<Vector3> midArc = null;
+			List<Vector3> lowArc = null;
 			
-			array11 = new List<Vector3>();
-			array11.Add(new Vector3(+5f, 780f, -448));
-			array11.Add(new Vector3(+12.5f, 780, -466));
-			array11.Add(new Vector3(-2.5f, 780, -466));
+			highArc = new List<Vector3>();
+			highArc.Add(new Vector3(+5f, 780f, -448));
+			highArc.Add(new Vector3(+12.5f, 780, -466));
+			highArc.Add(new Vector3(-2.5f, 780, -466));
 			
-			array12 = new List<Vector3>();
-			array12.Add(new Vector3(5, 400, -780));
-			array12.Add(new Vector3(19, 400, -805));
-			array12.Add(new Vector3(-11, 400, -805));
+			midArc = new List<Vector3>();
+			midArc.Add(new Vector3(5, 400, -780));
+			midArc.Add(new Vector3(19, 400, -805));
+			midArc.Add(new Vector3(-11, 400, -805));
 			
-			array13 = new List<Vector3>();
-			array13.Add(new Vector3(5, -200, -790));
-			array13.Add(new Vector3(19, -200, -810));
-			array13.Add(new Vector3(-11, -200, -810));
+			lowArc = new List<Vector3>();
+			lowArc.Add(new Vector3(5, -200, -790));
+			lowArc.Add(new Vector3(19, -200, -810));
+			lowArc.Add(new Vector3(-11, -200, -810));
 			
-			array12.AddRange(array11);
-			array12.AddRange(array13);
-			array_ = array12;
+			midArc.AddRange(highArc);
+			midArc.AddRange(lowArc);
+			powerArray = midArc;
 		}
 		else if(cups == 2)
 		{
-			List<Vector3> array14 = null;
-			List<Vector3> array15 = null;
-			List<Vector3> array16 = null;
+			List<Vector3> highArc = null;
+			List<Vector3> midArc = null;
+			List<Vector3> lowArc = null;
 			
-			array14 = new List<Vector3>();
-			array14.Add(new Vector3(5, 780, -435));
-			array14.Add(new Vector3(5, 780, -466));
+			highArc = new List<Vector3>();
+			highArc.Add(new Vector3(5, 780, -435));
+			highArc.Add(new Vector3(5, 780, -466));
 			
-			array15 = new List<Vector3>();
-			array15.Add(new Vector3(5, 400, -765));
-			array15.Add(new Vector3(5, 400, -805));
+			midArc = new List<Vector3>();
+			midArc.Add(new Vector3(5, 400, -765));
+			midArc.Add(new Vector3(5, 400, -805));
 			
-			array16 = new List<Vector3>();
-			array16.Add(new Vector3(5, -200, -795));
-			array16.Add(new Vector3(5, -200, -830));
+			lowArc = new List<Vector3>();
+			lowArc.Add(new Vector3(5, -200, -795));
+			lowArc.Add(new Vector3(5, -200, -830));
 			
-			array15.AddRange(array14);
-			array15.AddRange(array16);
-			array_ = array15;
+			midArc.AddRange(highArc);
+			midArc.AddRange(lowArc);
+			powerArray = midArc;
 		}
 		else
 		{
-			array_ = null;
+			powerArray = null;
 		}
 		
-		return array_;
+		return powerArray;
 	}
 	
 	public override void SetReracks (int numReracks)

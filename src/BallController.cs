@@ -105,7 +105,6 @@ public class BallController : MonoBehaviour, Resets
 	/// </summary>
 	public virtual void Reset()
 	{
-		Player player = null;
 		
 		wasSwatted = false;
 		swappedTurns = false;
@@ -147,7 +146,6 @@ public class BallController : MonoBehaviour, Resets
 	public virtual void OnTriggerEnter(Collider hit)
 	{
 		CupController cupCtl = null;
-		Player player = null;
 		// Only a child named "Beer" counts as sinking; cups whose parent carries ignoreTag are
 		// skipped so a side's own cups can be excluded.
 		if(hit.gameObject.name == ("Beer")

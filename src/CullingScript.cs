@@ -29,9 +29,9 @@ public class CullingScript : MonoBehaviour
 
 	public virtual void  SetRenderer(bool use)
 	{
-		MeshQualityController mesh = GetComponentInChildren(typeof(MeshQualityController)) as MeshQualityController;
+		MeshQualityController meshQuality = GetComponentInChildren(typeof(MeshQualityController)) as MeshQualityController;
 		//we want to set the effect in all the child objects
-		if(mesh == null || mesh.CanEnableRenderer()) {
+		if(meshQuality == null || meshQuality.CanEnableRenderer()) {
 			Component[] all = GetComponentsInChildren(typeof(Renderer));
 			for(int i = 0, l = all.Length; i < l; i++) {
 				((Renderer)all[i]).enabled = use;

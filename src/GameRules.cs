@@ -749,9 +749,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 	
 	public virtual void SetUseTracer(bool use) {
 		
-		var constTrue=true;
-		
-		if(use == constTrue)
+		if(use)
 			tracerWasUsedThisGame = true;
 		
 		useTracer = use;
@@ -1148,7 +1146,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 				
 				//Record Data
 				string rerackData = PlayerPrefs.GetString("rerack");
-				string ORrerackData = PlayerPrefs.GetString("OPrerack");
+				string opponentRerackData = PlayerPrefs.GetString("OPrerack");
 				
 				//Check left cups then right cups - DATA = C1XXXC2XXXC3XXX!!!R1XXXR2XXXR3XXX!!!RERACK
 				
@@ -1185,7 +1183,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 						
 					}
 			
-				cupData += "!!!" + ORrerackData + "!!!";
+				cupData += "!!!" + opponentRerackData + "!!!";
 
 					for (i = 0; i < rcups.Length; i++) 
 					{
@@ -1682,10 +1680,10 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 		dataController.SetCurrentScore(winner.GetName(), (int)winnerScore);
 		dataController.SetScore(winner.GetName(), (int)(oldScore + winnerScore));
 		
-		string humanName = null;
+		string localHumanWon = null;
 		
 		if(winner.IsHuman() && !winner.IsAcrossNetwork())
-			humanName = "true";
+			localHumanWon = "true";
 		
 		loserScore = CalculateScore(loser, winner);
 		oldScore = loser.record.score;
@@ -1694,7 +1692,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 		dataController.SetScore(loser.GetName(), (int)(oldScore + loserScore));
 		
 		if(loser.IsHuman() && !loser.IsAcrossNetwork())
-			humanName = "false";
+			localHumanWon = "false";
 		
 		dataController.ReCalculateWins(rightPlayer1.GetName(), rightPlayer1.record.gamesPlayed, rightPlayer1.record.gamesWon, rightPlayer1.record.overTimesPlayed, rightPlayer1.record.overTimesWon);
 		

@@ -68,7 +68,6 @@ public class HumanPlayer : Player{
 	}
 
 	public virtual float GetChargeAsPercentage(){
-		float val = chargePower;
 		float min = startPower;
 		float max = endPower;
 		// Maps charge to 0..1 across the start..end range, e.g. 650 gives (650 - 550) / (750 -
@@ -121,7 +120,6 @@ public class HumanPlayer : Player{
 		
 		if(!isInputEnabled)
 			screenPoint = lastScreenPoint;
-		GUILayer guiLayer = null;
 		
 		// Remove my opponent cup below in hole
 		if(canRemoveOpponentCup && !isAcrossNetwork){
@@ -247,14 +245,14 @@ public class HumanPlayer : Player{
 				float distX = mousePos.x - screenPos.x;
 				float distY = mousePos.y - screenPos.y;
 				
-				float sqrdDistXSqrdY = Mathf.Sqrt( (distX * distX) + (distY * distY) );
+				float cursorDistance = Mathf.Sqrt( (distX * distX) + (distY * distY) );
 				
 				
 				// get 3D world position with z coordinate from screen
 				ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				forward = ray.direction;
 				
-				if(sqrdDistXSqrdY < 100){
+				if(cursorDistance < 100){
 					
 					// Only a ball that has crossed to this player's end (|z| > 8 on its side) can
 					// be swatted.
@@ -379,9 +377,7 @@ public class HumanPlayer : Player{
 	
 	public virtual void SetUseOscillation(bool use) {
 		
-		bool val = true;
-		
-		if(use == val)
+		if(use)
 			startPower = 550;
 		// Without oscillation, charging starts at 650 and power no longer cycles.
 		if(!use)

@@ -116,10 +116,10 @@ public class Player : MonoBehaviour {
 		
 		removeOpponentCupTimer = 0;
 		
-		menuController  = (MenuController)(GameObject.Find("MenuControl").GetComponent( typeof( MenuController ) ) as MenuController);
-		menuData  = (MenuData)(GameObject.Find("MenuData").GetComponent( typeof( MenuData ) ) as MenuData);
-		gameController  = (GameController)(GameObject.Find("GameControl").GetComponent( typeof( GameController ) ) as GameController);
-		gameRules = (GameRules)(GameObject.Find("GameRules").GetComponent( typeof( GameRules ) ) as GameRules);
+		menuController  = GameObject.Find("MenuControl").GetComponent( typeof( MenuController ) ) as MenuController;
+		menuData  = GameObject.Find("MenuData").GetComponent( typeof( MenuData ) ) as MenuData;
+		gameController  = GameObject.Find("GameControl").GetComponent( typeof( GameController ) ) as GameController;
+		gameRules = GameObject.Find("GameRules").GetComponent( typeof( GameRules ) ) as GameRules;
 		
 		// Two re-racks by default; SetReracks can change this.
 		reracks = 2;
@@ -443,8 +443,6 @@ public class Player : MonoBehaviour {
 		// Cups are sorted by name so each unsunk cup always takes the same layout slot.
 		for(int j=0; j < UnityScript.Lang.Extensions.get_length( reracker ); j++){
 			for(int k=0; k < UnityScript.Lang.Extensions.get_length( reracker ); k++){
-				int lengthA = UnityScript.Lang.Extensions.get_length( reracker[j].name );
-				int lengthB = UnityScript.Lang.Extensions.get_length( reracker[k].name );
 				
 				if( string.Compare( reracker[k].name, reracker[j].name ) < 0 && j < k){
 					
@@ -657,8 +655,8 @@ public class Player : MonoBehaviour {
 			sound.Play();
 	}
 	
-	public virtual void SetBonusAfterShots(int num){
-		bonusAfterShots = num;
+	public virtual void SetBonusAfterShots(int shots){
+		bonusAfterShots = shots;
 	}
 	
 	public virtual void SetIsOnLeftSideOfTable(bool ls) {
@@ -694,8 +692,8 @@ public class Player : MonoBehaviour {
 		SendSwatBall(pow);
 	}
 
-	public virtual void SetIsAcrossNetwork(bool i) {
-		isAcrossNetwork = i;
+	public virtual void SetIsAcrossNetwork(bool acrossNetwork) {
+		isAcrossNetwork = acrossNetwork;
 	}
 	
 	public virtual bool IsAcrossNetwork(){

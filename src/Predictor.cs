@@ -199,7 +199,7 @@ public class Predictor {
 		PredictPositionAtTime(time, vectors);
 	}
 
-	public virtual Vector3 PredictPositionAtTime (  float time , System.Collections.Generic.List<Vector4> vectorsCopy  ){
+	public virtual Vector3 PredictPositionAtTime (  float time , System.Collections.Generic.List<Vector4> sourceVectors  ){
 		//What we need to return
 		Vector3 ret = new Vector3();
 		
@@ -207,7 +207,7 @@ public class Predictor {
 		System.Collections.Generic.List<Vector4> vectors = null;
 		// SortByCloseness reorders in place, so working on a copy leaves the caller's list
 		// untouched.
-		vectors = CopyList(vectorsCopy);
+		vectors = CopyList(sourceVectors);
 
 		//This stores the input points that we will be using for our algorithm
 		System.Collections.Generic.List<Vector2> xpoints = null;
@@ -254,13 +254,8 @@ public class Predictor {
 			//y[i]
 			return v[i].y;
 		} else {
-			float ret;
-			ret = 0;
-			
 			//(P[i+1, j-1](X)(X-X[i]) + (P[i, j-1](X)(X[i + j] - X))) / (X[i + j] - X[i])
-			ret = ((x-v[i].x) * P(i+1, j-1, x, v) + ((v[i + j].x - x)*P(i, j-1, x, v))) / (v[i + j].x - v[i].x);
-			
-			return ret;
+			return ((x-v[i].x) * P(i+1, j-1, x, v) + ((v[i + j].x - x)*P(i, j-1, x, v))) / (v[i + j].x - v[i].x);
 		}
 	}
 	

@@ -60,11 +60,11 @@ public interface Protocol
     void MessageForfeit();
     void MessageDisconnect();
     void MessageDisconnected();
-    void MessageSetOpponentIsServer(bool @is, float time);
+    void MessageSetOpponentIsServer(bool isServer, float time);
     void MessageChangeTexture(string @object, string texture);
 
     string GetFriendlyName();
-    void SetIsConnected(bool @is);
+    void SetIsConnected(bool connected);
     void CreateServer(string name, string password);
     string GetCreateServerError();
     bool IsConnected();

@@ -8,11 +8,11 @@ public class Rotator : MonoBehaviour
 	{
 		// Maps elapsed time onto 0 to 360 degrees about y, one full turn per rotateTime seconds.
 		// For example, 5 of 20 seconds gives 90 degrees.
-		float myTime = Mathf.Lerp(0,360,time/rotateTime);
+		float angleY = Mathf.Lerp(0,360,time/rotateTime);
 		Quaternion rot = transform.rotation;
-		Vector3 eulerAno = rot.eulerAngles;
-		eulerAno.y = myTime;
-		rot.eulerAngles = eulerAno;
+		Vector3 euler = rot.eulerAngles;
+		euler.y = angleY;
+		rot.eulerAngles = euler;
 		
 		transform.rotation = rot;
 

@@ -59,9 +59,9 @@ public class SimpleBall
 		didBounce = db;
 	}
 
-	public virtual void SetIsThrown(bool @is)
+	public virtual void SetIsThrown(bool thrown)
 	{
-		isThrown = @is;
+		isThrown = thrown;
 	}
 
 	public virtual void SetPosition(Vector3 pos)

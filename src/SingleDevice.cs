@@ -158,7 +158,7 @@ public class SingleDevice : MonoBehaviour, Protocol
 		gameRules.SetGameOver(rightPlayer1score, rightPlayer1gamesPlayed, rightPlayer1gamesWon, rightPlayer1overTimesPlayed, rightPlayer1overTimesWon, rightPlayer1lastComputerVS, rightPlayer1lastComputerWin, rightPlayer1shots, rightPlayer1lobShots, rightPlayer1lobSuccessShots, rightPlayer1throwShots, rightPlayer1throwSuccessShots, rightPlayer1bounceShots, rightPlayer1bounceSuccessShots, rightPlayer1greatShots, rightPlayer1excellentShots, leftPlayer1score, leftPlayer1gamesPlayed, leftPlayer1gamesWon, leftPlayer1overTimesPlayed, leftPlayer1overTimesWon, leftPlayer1lastComputerVS, leftPlayer1lastComputerWin, leftPlayer1shots, leftPlayer1lobShots, leftPlayer1lobSuccessShots, leftPlayer1throwShots, leftPlayer1throwSuccessShots, leftPlayer1bounceShots, leftPlayer1bounceSuccessShots, leftPlayer1greatShots, leftPlayer1excellentShots);
 	}
 
-	public virtual void  MessageSetOpponentIsServer(bool @is, float time)
+	public virtual void  MessageSetOpponentIsServer(bool isServer, float time)
 	{
 		// The incoming flag is ignored: with one device the opponent is never the server, so false
 		// is always passed on.
@@ -186,7 +186,7 @@ public class SingleDevice : MonoBehaviour, Protocol
 	{
 	}
 
-	public virtual void SetIsConnected(bool @is)
+	public virtual void SetIsConnected(bool connected)
 	{
 	}
 
