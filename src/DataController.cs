@@ -216,11 +216,11 @@ public class DataController : MonoBehaviour
 		int currentExcellentShots=0, currentLobShots=0;
 		int currentLobSuccessShots=0, currentThrowShots=0;
 		int currentThrowSuccessShots=0, currentBounceShots=0;
-		int currentBounceSuccessShots=0, currShots=0;
-		int currentGShots=0, currentESShots=0;
-		int currentLShots=0, currentLSShots=0;
-		int currentTShots=0, currentTSShots=0;
-		int currentBShots=0, currentBSShots=0;
+		int currentBounceSuccessShots=0, currentGameShots=0;
+		int currentGameGreatShots=0, currentGameExcellentShots=0;
+		int currentGameLobShots=0, currentGameLobSuccessShots=0;
+		int currentGameThrowShots=0, currentGameThrowSuccessShots=0;
+		int currentGameBounceShots=0, currentGameBounceSuccessShots=0;
 		
 		if(PlayerPrefs.HasKey("Names"))
 			names = PlayerPrefs.GetString("Names");
@@ -260,31 +260,31 @@ public class DataController : MonoBehaviour
 		// The current-game counters are read separately so they can grow with the same deltas
 		// while NotifyNewGame resets only them.
 		if(PlayerPrefs.HasKey(name+" Current Shots")) 
-			currShots = PlayerPrefs.GetInt(name+" Current Shots");
+			currentGameShots = PlayerPrefs.GetInt(name+" Current Shots");
 		
 		if(PlayerPrefs.HasKey(name+" Current Great Shots"))        
-			currentGShots = PlayerPrefs.GetInt(name+" Current Great Shots");
+			currentGameGreatShots = PlayerPrefs.GetInt(name+" Current Great Shots");
 		
 		if(PlayerPrefs.HasKey(name+" Current Excellent Shots"))
-			currentESShots = PlayerPrefs.GetInt(name+" Current Excellent Shots");
+			currentGameExcellentShots = PlayerPrefs.GetInt(name+" Current Excellent Shots");
 		
 		if(PlayerPrefs.HasKey(name+" Current Lob Shots")) 
-			currentLShots = PlayerPrefs.GetInt(name+" Current Lob Shots");
+			currentGameLobShots = PlayerPrefs.GetInt(name+" Current Lob Shots");
 		
 		if(PlayerPrefs.HasKey(name+" Current Lob Success Shots"))        
-			currentLSShots = PlayerPrefs.GetInt(name+" Current Lob Success Shots");
+			currentGameLobSuccessShots = PlayerPrefs.GetInt(name+" Current Lob Success Shots");
 		
 		if(PlayerPrefs.HasKey(name+" Current Throw Shots"))
-			currentTShots = PlayerPrefs.GetInt(name+" Current Throw Shots");
+			currentGameThrowShots = PlayerPrefs.GetInt(name+" Current Throw Shots");
 		
 		if(PlayerPrefs.HasKey(name+" Current Throw Success Shots")) 
-			currentTSShots = PlayerPrefs.GetInt(name+" Current Throw Success Shots");
+			currentGameThrowSuccessShots = PlayerPrefs.GetInt(name+" Current Throw Success Shots");
 		
 		if(PlayerPrefs.HasKey(name+" Current Bounce Shots"))        
-			currentBShots = PlayerPrefs.GetInt(name+" Current Bounce Shots");
+			currentGameBounceShots = PlayerPrefs.GetInt(name+" Current Bounce Shots");
 		
 		if(PlayerPrefs.HasKey(name+" Current Bounce Success Shots"))
-			currentBSShots = PlayerPrefs.GetInt(name+" Current Bounce Success Shots");
+			currentGameBounceSuccessShots = PlayerPrefs.GetInt(name+" Current Bounce Success Shots");
 	
 
 		if(names != null) {
@@ -306,15 +306,15 @@ public class DataController : MonoBehaviour
 		
 		// The same delta is applied here as to the all-time totals above. Both sets must change
 		// together, or a game's figures will no longer sum into the totals.
-		currShots += shots;
-		currentGShots += greatShots;
-		currentESShots += excellentShots;
-		currentLShots += lobShots;
-		currentLSShots += lobSuccessShots;
-		currentTShots += throwShots;
-		currentTSShots += throwSuccessShots;
-		currentBShots += bounceShots;
-		currentBSShots += bounceSuccessShots;
+		currentGameShots += shots;
+		currentGameGreatShots += greatShots;
+		currentGameExcellentShots += excellentShots;
+		currentGameLobShots += lobShots;
+		currentGameLobSuccessShots += lobSuccessShots;
+		currentGameThrowShots += throwShots;
+		currentGameThrowSuccessShots += throwSuccessShots;
+		currentGameBounceShots += bounceShots;
+		currentGameBounceSuccessShots += bounceSuccessShots;
 	
 		PlayerPrefs.SetString("Names", names);
 		
@@ -328,15 +328,15 @@ public class DataController : MonoBehaviour
 		PlayerPrefs.SetInt(name+" Bounce Shots", currentBounceShots);
 		PlayerPrefs.SetInt(name+" Bounce Success Shots", currentBounceSuccessShots);
 		
-		PlayerPrefs.SetInt(name+" Current Shots", currShots);
-		PlayerPrefs.SetInt(name+" Current Great Shots", currentGShots);
-		PlayerPrefs.SetInt(name+" Current Excellent Shots", currentESShots);
-		PlayerPrefs.SetInt(name+" Current Lob Shots", currentLShots);
-		PlayerPrefs.SetInt(name+" Current Lob Success Shots", currentLSShots);
-		PlayerPrefs.SetInt(name+" Current Throw Shots", currentTShots);
-		PlayerPrefs.SetInt(name+" Current Throw Success Shots", currentTSShots);
-		PlayerPrefs.SetInt(name+" Current Bounce Shots", currentBShots);
-		PlayerPrefs.SetInt(name+" Current Bounce Success Shots", currentBSShots);
+		PlayerPrefs.SetInt(name+" Current Shots", currentGameShots);
+		PlayerPrefs.SetInt(name+" Current Great Shots", currentGameGreatShots);
+		PlayerPrefs.SetInt(name+" Current Excellent Shots", currentGameExcellentShots);
+		PlayerPrefs.SetInt(name+" Current Lob Shots", currentGameLobShots);
+		PlayerPrefs.SetInt(name+" Current Lob Success Shots", currentGameLobSuccessShots);
+		PlayerPrefs.SetInt(name+" Current Throw Shots", currentGameThrowShots);
+		PlayerPrefs.SetInt(name+" Current Throw Success Shots", currentGameThrowSuccessShots);
+		PlayerPrefs.SetInt(name+" Current Bounce Shots", currentGameBounceShots);
+		PlayerPrefs.SetInt(name+" Current Bounce Success Shots", currentGameBounceSuccessShots);
 	}
 	
 		
@@ -703,11 +703,11 @@ public class DataController : MonoBehaviour
 	/// Stored as 1 for a win and 0 otherwise, which is how GetLastComputerWin reads it back.
 	/// </summary>
 	public virtual void SetLastComputerWin(string name, bool didWin) {
-		int plusMinus = 0;
+		int winValue = 0;
 		if(didWin == true) {
-			plusMinus = 1;
+			winValue = 1;
 		}
-		PlayerPrefs.SetInt(name+" Last Computer Win", plusMinus);
+		PlayerPrefs.SetInt(name+" Last Computer Win", winValue);
 	}
 
 	/// <summary>
@@ -715,12 +715,11 @@ public class DataController : MonoBehaviour
 	/// It is kept as GetMusicOn reads it, so a choice never stored stays on after the erase.
 	/// </summary>
 	public virtual void EraseAllData() {
-		int ms = 0;
-		ms = GetMusicOn() ? 1 : 0;
+		int musicOn = GetMusicOn() ? 1 : 0;
 		
 		PlayerPrefs.DeleteAll();
 		
-		PlayerPrefs.SetInt("Music On",ms);
+		PlayerPrefs.SetInt("Music On",musicOn);
 	}
 	
 	/// <summary>
@@ -750,8 +749,8 @@ public class DataController : MonoBehaviour
 		return PlayerPrefs.GetFloat("Game Speed");
 	}
 	
-	public virtual void SetGameSpeed(float gs) {
-		PlayerPrefs.SetFloat("Game Speed", gs);
+	public virtual void SetGameSpeed(float gameSpeed) {
+		PlayerPrefs.SetFloat("Game Speed", gameSpeed);
 	}
 	
 	/// <summary>

@@ -382,16 +382,15 @@ public class MenuController : MonoBehaviour, ReceiveGameStates
 	
 	public virtual void RefreshMenus ( )
 	{
-		bool LOAD = true;
 		string state = gameController.GetGameState();
-		int c = menus.Length;
+		int menuCount = menus.Length;
 		
 		//turn on the menus which are supposed to be on, turn off the ones supposed to be off
-		for ( int i = 0; i < c; ++i )
+		for ( int i = 0; i < menuCount; ++i )
 		{
 			if ( menus[i].GetMenuStateToDrawOn() == currentGameState || menus[i].GetMenuStateToDrawOn()=="All" )
 			{   
-				if ( menus[ i ].enabled != LOAD)
+				if ( !menus[ i ].enabled )
 				{
 					menus[ i ].SetEnabled(true);
 
@@ -400,7 +399,7 @@ public class MenuController : MonoBehaviour, ReceiveGameStates
 			}
 			if ( menus[i].GetMenuStateToDrawOn() != currentGameState && menus[i].GetMenuStateToDrawOn()!= "All")
 			{
-				if ( menus[ i ].enabled == LOAD )
+				if ( menus[ i ].enabled )
 				{
 					menus[ i ].SetEnabled(false);
 				}

@@ -143,12 +143,11 @@ public class MenuOptions : MyMenu, ReceiveGameStates
 	{
 		if (text == "Yes")
 		{
-			var num = 0;
 			// Read before DeleteAll wipes every key, so the music choice survives the reset;
 			// moving this line after the wipe would lose it.
-			num = this.dataController.GetMusicOn() ? 1 : 0;
+			int musicOn = this.dataController.GetMusicOn() ? 1 : 0;
 			UnityEngine.PlayerPrefs.DeleteAll();
-			UnityEngine.PlayerPrefs.SetInt("Music On", num);
+			UnityEngine.PlayerPrefs.SetInt("Music On", musicOn);
 			// Scene 0 is reloaded so every component starts again from the emptied preferences.
 			UnityEngine.Application.LoadLevel(0);
 		}

@@ -975,9 +975,9 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         }
     }
 
-    public override void SetEnabled(bool @is)
+    public override void SetEnabled(bool use)
     {
-        enabled = @is;
+        enabled = use;
     }
 
     public override void Main()

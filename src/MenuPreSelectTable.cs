@@ -240,7 +240,6 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 	/// </summary>
 	public override void OnGUI(){
 		base.OnGUI();
-		Camera main = null;
 		bool enabled1;
 		// The enabled state is kept here so it can be restored at the end. Buy buttons and
 		// Continue switch it off while they are drawn.

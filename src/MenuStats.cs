@@ -116,7 +116,6 @@ public class MenuStats : MyMenu
         if(nameForStats != null)
         {
             string retVal = null;
-            string nameStats = nameForStats;
             int gamesPlayed = dataController.GetGamesPlayed(nameForStats);
             int gamesWon = dataController.GetGamesWon(nameForStats);
             int overTimesPlayed = dataController.GetOverTimesPlayed(nameForStats);
