@@ -20,12 +20,12 @@ public class MenuGameStyle : MyMenu
     /// </summary>
     private Rect[] gameStyleStyles = (Rect[])new UnityScript.Lang.Array(new object[]
     {
-        new Rect(37.5f, (float)45, (float)150, 157.5f),
-        new Rect((float)50, (float)60, (float)200, (float)210),
-        new Rect(62.5f, (float)75, (float)250, 262.5f),
-        new Rect((float)93, (float)112, (float)375, (float)393),
-        new Rect((float)93, (float)112, (float)375, (float)393),
-        new Rect((float)93, (float)112, (float)375, (float)393)
+        new Rect(37.5f, 45, 150, 157.5f),
+        new Rect(50, 60, 200, 210),
+        new Rect(62.5f, 75, 250, 262.5f),
+        new Rect(93, 112, 375, 393),
+        new Rect(93, 112, 375, 393),
+        new Rect(93, 112, 375, 393)
     }).ToBuiltin(typeof(Rect));
 
     public GameRules gameRules;
@@ -101,13 +101,13 @@ public class MenuGameStyle : MyMenu
     /// </summary>
     public MenuGameStyle()
     {
-        this.previousButton = new Rect((float)50, (float)(Screen.height / 2), (float)80, (float)94);
-        this.nextButton = new Rect((float)(Screen.width - 130), (float)(Screen.height / 2), (float)80, (float)94);
-        this.backButton = new Rect((float)50, (float)(Screen.height - 250), (float)200, (float)100);
-        this.continueButton = new Rect((float)(Screen.width - 250), (float)(Screen.height - 250), (float)200, (float)100);
-        this.GameStyleName = new Rect((float)(Screen.width / 2 - 150), (float)(Screen.height / 2 - 100), (float)500, (float)100);
-        this.GameStyleIcons = new Rect((float)(Screen.width / 2 - 150), (float)(Screen.height / 2 - 40), (float)700, (float)300);
-        this.GameStyleDesc = new Rect((float)(Screen.width / 2 - 150), (float)(Screen.height / 2 + 60), (float)500, (float)100);
+        this.previousButton = new Rect(50, Screen.height / 2, 80, 94);
+        this.nextButton = new Rect(Screen.width - 130, Screen.height / 2, 80, 94);
+        this.backButton = new Rect(50, Screen.height - 250, 200, 100);
+        this.continueButton = new Rect(Screen.width - 250, Screen.height - 250, 200, 100);
+        this.GameStyleName = new Rect(Screen.width / 2 - 150, Screen.height / 2 - 100, 500, 100);
+        this.GameStyleIcons = new Rect(Screen.width / 2 - 150, Screen.height / 2 - 40, 700, 300);
+        this.GameStyleDesc = new Rect(Screen.width / 2 - 150, Screen.height / 2 + 60, 500, 100);
         this.sHA = Screen.height;
         this.sH = Screen.height;
         this.sW = Screen.width;
@@ -125,39 +125,39 @@ public class MenuGameStyle : MyMenu
         iconTextures[1] = standardTexture;
         iconTextures[2] = quickTexture;
 
-        float arrowSize = (float)Screen.width * 0.07f;
-        float buttonHeight = (float)sH * 0.05f;
+        float arrowSize = Screen.width * 0.07f;
+        float buttonHeight = sH * 0.05f;
         // Buttons keep a 3.24:1 aspect, e.g. 1080 high gives 54 by 175 pixels.
         float buttonWidth = buttonHeight * 3.24f;
 
 
-        this.previousButton = new Rect((float)20, this.sH / 2 - arrowSize / 2, arrowSize, arrowSize);
-        this.nextButton = new Rect((float)this.sW - arrowSize - 20, this.sH / 2 - arrowSize / 2, arrowSize, arrowSize);
-        this.continueButton = new Rect((float)this.sW - buttonWidth - 50, (float)this.sH - 250 - buttonHeight, buttonWidth, buttonHeight);
-        this.backButton = new Rect((float)25, (float)this.sH - 250 - buttonHeight, buttonWidth, buttonHeight);
-        float width = (float)this.sW * 0.5f;
+        this.previousButton = new Rect(20, this.sH / 2 - arrowSize / 2, arrowSize, arrowSize);
+        this.nextButton = new Rect(this.sW - arrowSize - 20, this.sH / 2 - arrowSize / 2, arrowSize, arrowSize);
+        this.continueButton = new Rect(this.sW - buttonWidth - 50, this.sH - 250 - buttonHeight, buttonWidth, buttonHeight);
+        this.backButton = new Rect(25, this.sH - 250 - buttonHeight, buttonWidth, buttonHeight);
+        float width = this.sW * 0.5f;
 
         float iconHeight = width * 0.4f;
         // Screens at least 800 wide (half width 400 or more) use fixed-size boxes; smaller screens
         // scale the icon to half the width at a 0.4 ratio, e.g. 640 wide gives 320 by 128.
-        if (!(width < 400))
+        if (width >= 400)
         {
-            this.GameStyleName = new Rect((float)(this.sW / 2 - 200), (float)(this.sH / 2 - 160), (float)700, (float)140);
-            this.GameStyleIcons = new Rect((float)(this.sW / 2 - 200), (float)(this.sH / 2 - 80), (float)400, (float)160);
-            this.GameStyleDesc = new Rect((float)(this.sW / 2 - 200), (float)(this.sH / 2 + 160), (float)700, (float)500);
+            this.GameStyleName = new Rect(this.sW / 2 - 200, this.sH / 2 - 160, 700, 140);
+            this.GameStyleIcons = new Rect(this.sW / 2 - 200, this.sH / 2 - 80, 400, 160);
+            this.GameStyleDesc = new Rect(this.sW / 2 - 200, this.sH / 2 + 160, 700, 500);
         }
         else
         {
-            this.GameStyleName = new Rect(this.sW / 2 - width / 2, this.sH / 2 - iconHeight, (float)700, (float)140);
+            this.GameStyleName = new Rect(this.sW / 2 - width / 2, this.sH / 2 - iconHeight, 700, 140);
             this.GameStyleIcons = new Rect(this.sW / 2 - width / 2, this.sH / 2 - iconHeight / 2, width, iconHeight);
-            this.GameStyleDesc = new Rect(this.sW / 2 - width / 2, this.sH / 2 + iconHeight / 2 - 50, (float)700, (float)500);
+            this.GameStyleDesc = new Rect(this.sW / 2 - width / 2, this.sH / 2 + iconHeight / 2 - 50, 700, 500);
         }
     }
 
     public override void OnGUI()
     {
         base.OnGUI();
-        if (GUI.Button(MyAnimations.SineInFromRight(this.previousButton, (float)this.animationFrame), this.leftArrowTexture, this.menuData.guiSkin.box))
+        if (GUI.Button(MyAnimations.SineInFromRight(this.previousButton, this.animationFrame), this.leftArrowTexture, this.menuData.guiSkin.box))
         {
             // Wraps so the selection cycles 0..2 in both directions.
             this.gameStylePos[1] = this.gameStylePos[1] - 1;
@@ -166,7 +166,7 @@ public class MenuGameStyle : MyMenu
                 this.gameStylePos[1] = 2;
             }
         }
-        if (GUI.Button(MyAnimations.SineInFromRight(this.nextButton, (float)this.animationFrame), this.rightArrowTexture, this.menuData.guiSkin.box))
+        if (GUI.Button(MyAnimations.SineInFromRight(this.nextButton, this.animationFrame), this.rightArrowTexture, this.menuData.guiSkin.box))
         {
             this.gameStylePos[1] = this.gameStylePos[1] + 1;
             if (this.gameStylePos[1] > 2)
@@ -185,8 +185,8 @@ public class MenuGameStyle : MyMenu
         {
             this.menuData.guiSkin.label.font = this.menuData.labelFont[3];
         }
-        GUI.Label(MyAnimations.SineInFromRight(this.GameStyleName, (float)this.animationFrame), this.gameStyle[this.gameStylePos[1]], this.menuData.guiSkin.label);
-        GUI.Label(MyAnimations.SineInFromRight(this.GameStyleIcons, (float)this.animationFrame), this.iconTextures[this.gameStylePos[1]], this.menuData.guiSkin.box);
+        GUI.Label(MyAnimations.SineInFromRight(this.GameStyleName, this.animationFrame), this.gameStyle[this.gameStylePos[1]], this.menuData.guiSkin.label);
+        GUI.Label(MyAnimations.SineInFromRight(this.GameStyleIcons, this.animationFrame), this.iconTextures[this.gameStylePos[1]], this.menuData.guiSkin.box);
         if (Screen.height >= 2047 && Screen.width >= 1535)
         {
             this.menuData.guiSkin.label.font = this.menuData.labelFont[7];
@@ -195,25 +195,25 @@ public class MenuGameStyle : MyMenu
         {
             this.menuData.guiSkin.label.font = this.menuData.labelFont[4];
         }
-        GUI.Label(MyAnimations.SineInFromRight(this.GameStyleDesc, (float)this.animationFrame), this.gameStyleDesc[this.gameStylePos[1]], this.menuData.guiSkin.label);
-        if (GUI.Button(MyAnimations.SineInFromLeft(this.continueButton, (float)this.animationFrame), this.startTexture, this.menuData.guiSkin.box))
+        GUI.Label(MyAnimations.SineInFromRight(this.GameStyleDesc, this.animationFrame), this.gameStyleDesc[this.gameStylePos[1]], this.menuData.guiSkin.label);
+        if (GUI.Button(MyAnimations.SineInFromLeft(this.continueButton, this.animationFrame), this.startTexture, this.menuData.guiSkin.box))
         {
             // The retrieved values are not used here; SetUpMatch reads the menus itself.
-            var dictionary = this.menuController.RetrieveValuesFromMenus();
+            Hashtable values = this.menuController.RetrieveValuesFromMenus();
             GameRules gameRules = (GameRules)GameObject.Find("GameRules").GetComponent(typeof(GameRules));
             gameRules.SetIsNetworkedGame(false);
             gameRules.SetProtocol("SingleDevice");
             // Rerack counts for both sides are zeroed so a new match does not inherit the previous
             // ones.
-            PlayerPrefs.SetInt("rerack", (int)0);
-            PlayerPrefs.SetInt("OPrerack", (int)0);
+            PlayerPrefs.SetInt("rerack", 0);
+            PlayerPrefs.SetInt("OPrerack", 0);
             // Set true before SetUpMatch so this menu's values are collected.
             this.useValues = true;
             this.menuController.SetUpMatch(false, false);
             this.menuController.SetMenu("Playing");
             this.menuController.PlayClick();
         }
-        if (GUI.Button(MyAnimations.SineInFromLeft(this.backButton, (float)this.animationFrame), this.backTexture, this.menuData.guiSkin.box))
+        if (GUI.Button(MyAnimations.SineInFromLeft(this.backButton, this.animationFrame), this.backTexture, this.menuData.guiSkin.box))
         {
             // Going back withdraws this menu's values from match setup.
             this.useValues = false;
@@ -236,9 +236,9 @@ public class MenuGameStyle : MyMenu
     public override Hashtable GetValues()
     {
         base.GetValues();
-        var hashtable = new Hashtable();
-        hashtable.Add("cupStyle", this.cupStyle);
-        return hashtable;
+        Hashtable values = new Hashtable();
+        values.Add("cupStyle", this.cupStyle);
+        return values;
     }
 
     public override void Flush()

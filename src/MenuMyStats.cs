@@ -11,7 +11,7 @@ public class MenuMyStats : MenuStats
 {
     private string[] names;
 
-    private bool[] falses;
+    private bool[] isAcrossNetwork;
 
     public Texture backTexture;
 
@@ -22,7 +22,7 @@ public class MenuMyStats : MenuStats
 
     public virtual void Start()
     {
-        this.statsFor = (int)0;
+        this.statsFor = 0;
     }
 
     public override void OnGUI()
@@ -30,12 +30,12 @@ public class MenuMyStats : MenuStats
         base.OnGUI();
         this.menuController.BeginGroup();
         this.menuData.guiSkin.label.font = this.menuData.titleFont[this.menuController.GetResolutionIndex()];
-        GUI.Label(MyAnimations.SineInFromTop(this.genericTitle[this.menuController.GetResolutionIndex()], (float)this.animationFrame), "My Stats", this.menuData.guiSkin.label);
+        GUI.Label(MyAnimations.SineInFromTop(this.genericTitle[this.menuController.GetResolutionIndex()], this.animationFrame), "My Stats", this.menuData.guiSkin.label);
         this.menuData.guiSkin.button.font = this.menuData.buttonFont[this.menuController.GetResolutionIndex()];
         this.menuData.guiSkin.label.font = this.menuData.labelFont[this.menuController.GetResolutionIndex()];
         this.menuData.guiSkin.customStyles[2].font = this.menuData.textFont[this.menuController.GetResolutionIndex()];
-        base.DrawStats(this.names, this.falses, false);
-        if (GUI.Button(MyAnimations.SineInFromLeft(this.genericBack[this.menuController.GetResolutionIndex()], (float)this.animationFrame), this.backTexture, this.menuData.guiSkin.box))
+        base.DrawStats(this.names, this.isAcrossNetwork, false);
+        if (GUI.Button(MyAnimations.SineInFromLeft(this.genericBack[this.menuController.GetResolutionIndex()], this.animationFrame), this.backTexture, this.menuData.guiSkin.box))
         {
             this.menuController.SetMenu("StatsSelection");
             this.menuController.PlayClick();
@@ -45,8 +45,8 @@ public class MenuMyStats : MenuStats
 
     public override void OnEnable()
     {
-        this.statsFor = (int)0;
-        // When GetNames returns null, falses is not rebuilt and keeps its last value, which may be
+        this.statsFor = 0;
+        // When GetNames returns null, isAcrossNetwork is not rebuilt and keeps its last value, which may be
         // null.
         this.names = this.dataController.GetNames();
         var flags = new UnityScript.Lang.Array();
@@ -57,7 +57,7 @@ public class MenuMyStats : MenuStats
                 // One false per name, so both arrays passed to DrawStats have the same length.
                 flags.Push(false);
             }
-            this.falses = (bool[])flags.ToBuiltin(typeof(bool));
+            this.isAcrossNetwork = (bool[])flags.ToBuiltin(typeof(bool));
         }
     }
 

@@ -549,14 +549,13 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     /// </summary>
     public virtual void FadeBall(float transparency)
     {
-        if (!(ballObj == null))
+        if (ballObj != null)
         {
             if (!(transparency >= 0.95f) && canTurnTracerOn)
             {
                 ball.GetRenderer().material.shader = Shader.Find("Transparent/Diffuse");
-                float alpha = transparency;
                 Color color = ball.GetRenderer().material.color;
-                color.a = alpha;
+                color.a = transparency;
                 ball.GetRenderer().material.color = color;
             }
             else
@@ -666,7 +665,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
             // Each segment is linecast on its own. Later segments keep running after an earlier
             // hit, so the flags describe everything the path crosses, not just the first collider.
             Physics.Linecast(previousPoint, point, out hit);
-            if (!(hit.collider == null) && !(hit.collider.gameObject == null))
+            if (hit.collider != null && hit.collider.gameObject != null)
             {
                 // Once the table or a cup has been hit, a later Beer hit no longer counts. Once
                 // the table has been hit, a later Cup hit no longer counts. This stops a path that
@@ -733,7 +732,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     public virtual void DrawPlaying()
     {
         Player thrower = gameRules.GetThrower();
-        if (!(thrower == null))
+        if (thrower != null)
         {
             Player me = GetMe();
             bool rerackShown = false;
@@ -754,7 +753,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
                 if (GUI.Button(playingPauseForfeit, pauseTexture, menuData.guiSkin.box))
                 {
                     gameController.IgnoreInput(0.75f);
-                    if (!(thrower == null) && thrower.IsHuman() && thrower.IsTurn() && !ball.IsThrown() && !thrower.CanRemoveOpponentCup())
+                    if (thrower != null && thrower.IsHuman() && thrower.IsTurn() && !ball.IsThrown() && !thrower.CanRemoveOpponentCup())
                     {
                         humanPlayer = (thrower.GetComponent(typeof(HumanPlayer)) as HumanPlayer);
                     }
@@ -767,13 +766,13 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
             // While the pointer is over the pause button or the shown re-rack button, the human's
             // input is marked as over the UI and the ball is returned to its last position. This
             // keeps a press on the button from turning into a throw.
-            if ((playingPauseForfeit.Contains(mousePos) || (rerackShown && playingRerack.Contains(mousePos))) && !(thrower == null) && thrower.IsHuman() && thrower.IsTurn() && !ball.IsThrown() && !thrower.CanRemoveOpponentCup())
+            if ((playingPauseForfeit.Contains(mousePos) || (rerackShown && playingRerack.Contains(mousePos))) && thrower != null && thrower.IsHuman() && thrower.IsTurn() && !ball.IsThrown() && !thrower.CanRemoveOpponentCup())
             {
                 humanPlayer = (thrower.GetComponent(typeof(HumanPlayer)) as HumanPlayer);
                 humanPlayer.SetIsCursorOverInput(true);
                 humanPlayer.PutBallAtLastPos();
             }
-            else if (!(thrower == null) && thrower.IsHuman() && thrower.IsTurn() && !ball.IsThrown())
+            else if (thrower != null && thrower.IsHuman() && thrower.IsTurn() && !ball.IsThrown())
             {
                 humanPlayer = (thrower.GetComponent(typeof(HumanPlayer)) as HumanPlayer);
                 humanPlayer.SetIsCursorOverInput(false);
@@ -783,8 +782,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
 
     public virtual void DrawRerackButton(HumanPlayer player)
     {
-        Rect rerackRect = playingRerack;
-        if (GUI.Button(rerackRect, rerackTexture, menuData.guiSkin.box))
+        if (GUI.Button(playingRerack, rerackTexture, menuData.guiSkin.box))
         {
             // Input is ignored briefly so the button press is not also read as a throw.
             gameController.IgnoreInput(0.75f);
@@ -826,7 +824,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         // Inverted because the empty texture is drawn in a group clipped to this fraction of the
         // height from the top. At a charge of 0.7, the top 30% shows as empty.
         percentage = 1f - percentage;
-        if (!(thrower != null) || !thrower.IsHuman() || !thrower.IsTurn() || ball.IsThrown())
+        if (thrower == null || !thrower.IsHuman() || !thrower.IsTurn() || ball.IsThrown())
         {
             // The resolution index must stay within the six entries of playingPowerBarOffset.
             barX = (int)(-playingPowerBarOffset[menuController.GetResolutionIndex()].width);
@@ -838,12 +836,12 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
             // Input.mousePosition has y measured from the bottom, while GUI has y measured from
             // the top. This flips it and adds the per-resolution offset, placing the bar above and
             // to the left of the finger.
-            barY = (int)(Mathf.Abs(Input.mousePosition.y - (float)Screen.height) + playingPowerBarOffset[menuController.GetResolutionIndex()].y);
+            barY = (int)(Mathf.Abs(Input.mousePosition.y - Screen.height) + playingPowerBarOffset[menuController.GetResolutionIndex()].y);
         }
         if (!economy)
         {
-            GUI.Box(new Rect((float)barX, (float)barY, playingPowerBarOffset[menuController.GetResolutionIndex()].width, playingPowerBarOffset[menuController.GetResolutionIndex()].height), menuData.powerBarFilled, menuData.guiSkin.box);
-            GUI.BeginGroup(new Rect((float)barX, (float)barY, playingPowerBarOffset[menuController.GetResolutionIndex()].width, playingPowerBarOffset[menuController.GetResolutionIndex()].height * percentage));
+            GUI.Box(new Rect(barX, barY, playingPowerBarOffset[menuController.GetResolutionIndex()].width, playingPowerBarOffset[menuController.GetResolutionIndex()].height), menuData.powerBarFilled, menuData.guiSkin.box);
+            GUI.BeginGroup(new Rect(barX, barY, playingPowerBarOffset[menuController.GetResolutionIndex()].width, playingPowerBarOffset[menuController.GetResolutionIndex()].height * percentage));
             GUI.Box(new Rect(0f, 0f, playingPowerBarOffset[menuController.GetResolutionIndex()].width, playingPowerBarOffset[menuController.GetResolutionIndex()].height), menuData.powerBarEmpty, menuData.guiSkin.box);
             GUI.EndGroup();
         }

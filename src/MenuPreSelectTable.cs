@@ -27,7 +27,7 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 	private Rect nextButton;
 	private int page;
 	
-	private Rect Ttitle;
+	private Rect titleRect;
 	private Rect table1;
 	private Rect table2;
 	private Rect table3;
@@ -240,13 +240,13 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 	/// </summary>
 	public override void OnGUI(){
 		base.OnGUI();
-		bool enabled1;
+		bool guiWasEnabled;
 		// The enabled state is kept here so it can be restored at the end. Buy buttons and
 		// Continue switch it off while they are drawn.
-		enabled1 = GUI.enabled;
+		guiWasEnabled = GUI.enabled;
 		int i = default(int);
 		DlData = PlayerPrefs.GetString("DownloadedAllWithin");
-		Ttitle = new Rect(20,150,500,93);
+		titleRect = new Rect(20,150,500,93);
 		
 			
 		// Only screens of at least 2047 by 1535 get label font 3. Everything smaller uses font 5.
@@ -255,34 +255,34 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 		}else{
 			menuData.guiSkin.label.font = menuData.labelFont[5];
 		}
-		GUI.Label(MyAnimations.SineInFromRight(Ttitle,animationFrame),"Select Your Table",menuData.guiSkin.label);
+		GUI.Label(MyAnimations.SineInFromRight(titleRect,animationFrame),"Select Your Table",menuData.guiSkin.label);
 			
 		// The arrow buttons are square, 7% of the screen width, and centred vertically on the left
 		// and right edges.
-		float wwh = Screen.width*.07f;
+		float arrowSize = Screen.width*.07f;
 		
-		prevButton = new Rect(20,sH/2-wwh/2,wwh,wwh);
-		nextButton = new Rect(sW-wwh-20,sH/2-wwh/2,wwh,wwh);
+		prevButton = new Rect(20,sH/2-arrowSize/2,arrowSize,arrowSize);
+		nextButton = new Rect(sW-arrowSize-20,sH/2-arrowSize/2,arrowSize,arrowSize);
 
 		// Each table tile is a square 20% of the screen width. The three columns are centred at a
 		// quarter, a half and three quarters of the width. At 1280 wide the tile is 256, the
 		// column centres are 320, 640 and 960, and the first tile starts at x = 192. sW is an int,
 		// so sW/2/2 truncates.
-		float dd = Screen.width*.2f;
+		float tileSize = Screen.width*.2f;
 		
-		// The row tops are 0.25H + dd/2, H/2 - dd/2 and 0.75H - 1.5dd. At 720 high with dd = 256
-		// these come out at 308, 232 and 156.
-		table1 = new Rect(sW/2/2-dd/2,sHA*.25f+dd/2,dd,dd);
-		table2 = new Rect(sW/2-dd/2,sHA*.25f+dd/2,dd,dd);
-		table3 = new Rect(sW/2+sW/2/2-dd/2,sHA*.25f+dd/2,dd,dd);
+		// The row tops are 0.25H + tileSize/2, H/2 - tileSize/2 and 0.75H - 1.5 tileSize. At 720 high
+		// with tileSize = 256 these come out at 308, 232 and 156.
+		table1 = new Rect(sW/2/2-tileSize/2,sHA*.25f+tileSize/2,tileSize,tileSize);
+		table2 = new Rect(sW/2-tileSize/2,sHA*.25f+tileSize/2,tileSize,tileSize);
+		table3 = new Rect(sW/2+sW/2/2-tileSize/2,sHA*.25f+tileSize/2,tileSize,tileSize);
 		
-		table4 = new Rect(sW/2/2-dd/2,sHA/2-dd/2,dd,dd);
-		table5 = new Rect(sW/2-dd/2,sHA/2-dd/2,dd,dd);
-		table6 = new Rect(sW/2+sW/2/2-dd/2,sHA/2-dd/2,dd,dd);
+		table4 = new Rect(sW/2/2-tileSize/2,sHA/2-tileSize/2,tileSize,tileSize);
+		table5 = new Rect(sW/2-tileSize/2,sHA/2-tileSize/2,tileSize,tileSize);
+		table6 = new Rect(sW/2+sW/2/2-tileSize/2,sHA/2-tileSize/2,tileSize,tileSize);
 		
-		table7 = new Rect(sW/2/2-dd/2,sHA*.75f-dd-dd/2,dd,dd);
-		table8 = new Rect(sW/2-dd/2,sHA*.75f-dd-dd/2,dd,dd);
-		table9 = new Rect(sW/2+sW/2/2-dd/2,sHA*.75f-dd-dd/2,dd,dd);
+		table7 = new Rect(sW/2/2-tileSize/2,sHA*.75f-tileSize-tileSize/2,tileSize,tileSize);
+		table8 = new Rect(sW/2-tileSize/2,sHA*.75f-tileSize-tileSize/2,tileSize,tileSize);
+		table9 = new Rect(sW/2+sW/2/2-tileSize/2,sHA*.75f-tileSize-tileSize/2,tileSize,tileSize);
 		
 		
 		// Reachability is read every call, so dropping the connection disables the buy buttons on
@@ -935,7 +935,7 @@ public class MenuPreSelectTable : MyMenu, StoreDelegate {
 		
 		// Restoring the enabled state keeps the disabled Continue from greying out any GUI drawn
 		// after this menu.
-		GUI.enabled = enabled1;
+		GUI.enabled = guiWasEnabled;
 	}
 
 	

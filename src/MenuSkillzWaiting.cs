@@ -119,17 +119,17 @@ public class MenuSkillzWaiting : MyMenu
 			
 			MeshRenderer renderer = GameObject.Find("skillzPlayerImage").GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 			
-			Texture2D tex2;
-			tex2				         = null; 
-            tex2  						 = new Texture2D(4, 4, TextureFormat.ARGB32, false);
+			Texture2D avatarTexture;
+			avatarTexture				         = null; 
+            avatarTexture  						 = new Texture2D(4, 4, TextureFormat.ARGB32, false);
 			
 			WWW www = new WWW("http://avatars.example/avatar_pending_generic_SKZ@2x.png");
 			
 			while (!www.isDone);
 			
-			www.LoadImageIntoTexture(tex2);
+			www.LoadImageIntoTexture(avatarTexture);
 		
-			renderer.material.mainTexture = tex2;
+			renderer.material.mainTexture = avatarTexture;
 						
 			gameRules.SetIsNetworkedGame(false);			
     		PlayerPrefs.SetInt("rerack", 0);
@@ -187,17 +187,17 @@ public class MenuSkillzWaiting : MyMenu
 			
 			MeshRenderer renderer = GameObject.Find("skillzPlayerImage").GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 			
-			Texture2D tex2;
-			tex2				         = null; 
-            tex2  						 = new Texture2D(4, 4, TextureFormat.ARGB32, false);
+			Texture2D avatarTexture;
+			avatarTexture				         = null; 
+            avatarTexture  						 = new Texture2D(4, 4, TextureFormat.ARGB32, false);
 			
 			WWW www = new WWW(PlayerPrefs.GetString("skillzOpponentAvatar"));
 			
 			while (!www.isDone);
 			
-			www.LoadImageIntoTexture(tex2);
+			www.LoadImageIntoTexture(avatarTexture);
 		
-			renderer.material.mainTexture = tex2;
+			renderer.material.mainTexture = avatarTexture;
 			
 			string gameData = PlayerPrefs.GetString("GameData");
 			print("GAMEDATA CONTINUE GAME (SKILZWAIT): " + gameData);
@@ -229,11 +229,11 @@ public class MenuSkillzWaiting : MyMenu
 			// Digits "0", "1", "2" mean an overtime round is just starting: show the alert and
 			// write fresh 3-cup data stamped with the letter "A", "B" or "C". The letter alone
 			// means that round was already set up, so only the score is restored.
-			string ZeroOnTop = Params[3];
+			string overtimeMarker = Params[3];
 			
-			if (ZeroOnTop != string.Empty)
+			if (overtimeMarker != string.Empty)
 			{
-				if (ZeroOnTop == "0")
+				if (overtimeMarker == "0")
 				{
 					
 					Prime31.EtceteraAndroid.showAlert("Overtime!",  " " + PlayerPrefs.GetString("skillzOpponentName") + " has hit all of thier Rebuttal Shots and forced the game into Overtime! 3 cups have been set up on each players side.", "Lets Do This!");
@@ -251,14 +251,14 @@ public class MenuSkillzWaiting : MyMenu
 					BloodAlcoholContent = 2 * 0.0225f;
 					
 				}
-				else if (ZeroOnTop == "A")
+				else if (overtimeMarker == "A")
 				{
 					
 					RightP.bloodAlcoholContent = 2 * 0.0225f;
 					BloodAlcoholContent = 2 * 0.0225f;
 					
 				}
-				else if (ZeroOnTop == "1")
+				else if (overtimeMarker == "1")
 				{
 					Prime31.EtceteraAndroid.showAlert("Double Overtime!",  " " + PlayerPrefs.GetString("skillzOpponentName") + " has hit all of thier Rebuttal Shots and forced the game into Double Overtime! 3 cups have been set up on each players side.", "Here We Go Again!");
 					
@@ -270,12 +270,12 @@ public class MenuSkillzWaiting : MyMenu
 					RightP.bloodAlcoholContent = 6 * 0.0225f;
 					BloodAlcoholContent = 6 * 0.0225f;
 				}
-				else if (ZeroOnTop == "B")
+				else if (overtimeMarker == "B")
 				{
 					RightP.bloodAlcoholContent = 6 * 0.0225f;
 					BloodAlcoholContent = 6 * 0.0225f;
 				}
-				else if (ZeroOnTop == "2")
+				else if (overtimeMarker == "2")
 				{
 					Prime31.EtceteraAndroid.showAlert("Triple Overtime!",  " " + PlayerPrefs.GetString("skillzOpponentName") + " has hit all of thier Rebuttal Shots and forced the game into Triple Overtime! If the winner isn't determined in Triple Overtime... the game will end in a draw!", "Its Go Time!");
 					
@@ -287,7 +287,7 @@ public class MenuSkillzWaiting : MyMenu
 					RightP.bloodAlcoholContent = 0.17f;
 					BloodAlcoholContent = 0.17f;
 				}
-				else if (ZeroOnTop == "C")
+				else if (overtimeMarker == "C")
 				{
 					RightP.bloodAlcoholContent = 0.17f;
 					BloodAlcoholContent = 0.17f;

@@ -91,9 +91,8 @@ public class MenuSplash : MyMenu
 		
 		// Buttons are drawn at 80% opacity; the full alpha is restored at the end so later GUI
 		// drawing is unaffected.
-		float alpha = 0.8f;
 		Color newColor = GUI.color;
-		newColor.a = alpha;
+		newColor.a = 0.8f;
 		GUI.color = newColor;
 		
 		if (GUI.Button(MyAnimations.SineInFromLeft(mainPlay, animationFrame), singlePlayerTexture, menuData.guiSkin.box))
@@ -148,9 +147,8 @@ public class MenuSplash : MyMenu
 		}
 		
 		
-		float alpha2 = 1.0f;
 		Color newColor2 = GUI.color;
-		newColor2.a = alpha2;
+		newColor2.a = 1.0f;
 		GUI.color = newColor2;
 		
 	}	

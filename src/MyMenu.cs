@@ -85,8 +85,8 @@ public class MyMenu : Menu {
 	static public void AddGameInfo(string message, bool immediate){}
 	
 	static public string GetNextMessage(){
-		GameRules temp = GameObject.Find("GameRules").GetComponent(typeof(GameRules)) as GameRules;
-		return temp.GetNextMessage();
+		GameRules gameRules = GameObject.Find("GameRules").GetComponent(typeof(GameRules)) as GameRules;
+		return gameRules.GetNextMessage();
 	}
 	
 	public virtual void OnGUI(){
