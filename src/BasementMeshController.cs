@@ -33,19 +33,19 @@ public class BasementMeshController : MonoBehaviour
 
 	public virtual void  SetMesh(String useMesh)
 	{
-		// Any value other than all, left or right leaves str null, and then the load below has no
+		// Any value other than all, left or right leaves meshName null, and then the load below has no
 		// resource to find.
-		String str = null;
+		String meshName = null;
 		if(useMesh.ToLower() == "all") {
-			str = "basementALL";
+			meshName = "basementALL";
 		}
 		if(useMesh.ToLower() == "left") {
-			str = "basementLEFT";
+			meshName = "basementLEFT";
 		}
 		if(useMesh.ToLower() == "right") {
-			str = "basementRIGHT";
+			meshName = "basementRIGHT";
 		}
-		MeshFilter m = GetComponentInChildren(typeof(MeshFilter)) as MeshFilter;
-		m.mesh = Resources.Load(str, typeof(Mesh)) as Mesh;
+		MeshFilter meshFilter = GetComponentInChildren(typeof(MeshFilter)) as MeshFilter;
+		meshFilter.mesh = Resources.Load(meshName, typeof(Mesh)) as Mesh;
 	}
 }

@@ -135,31 +135,30 @@ public class CupController : MonoBehaviour {
 		
 		// Stack the cup
 		Vector3	stackedCupPosition	= new Vector3 ();
-		float yLegBring = 4.25f;
-		float xLLimit = 1.6f;
-		float xRLimit = 14.4f;
+		float stackX = 4.25f;
+		float stackHeight = 1.6f;
+		float stackZ = 14.4f;
 		float yOffset = 0.25f*numOfCupsStackedAt;
-		float xOffset = 2f*cupRow;
+		float zOffset = 2f*cupRow;
 		
 		// Reset rotation
 		transform.parent.rotation = originalRotation;
 		
-		// The vector is built as (yLegBring, xLLimit, xRLimit), so yLegBring sets x, xLLimit sets
-		// height and xRLimit sets z. Each cup already in the row raises the stack by 0.25, and
+		// Each cup already in the row raises the stack by 0.25, and
 		// each row moves it 2 along z toward the middle: row 2 gives z 10.4 on the left and -10.4
 		// on the right.
 		if (ownerObj.name == "RightPlayer1") {
-			yLegBring *= -1;		// when facing left use neg
-			xRLimit *= -1;
-			xLLimit += yOffset;
-			xRLimit += xOffset;
+			stackX *= -1;		// when facing left use neg
+			stackZ *= -1;
+			stackHeight += yOffset;
+			stackZ += zOffset;
 		}
 		else {
-			xLLimit += yOffset;
-			xRLimit -= xOffset;
+			stackHeight += yOffset;
+			stackZ -= zOffset;
 		}
 		
-		stackedCupPosition = new Vector3 (yLegBring, xLLimit, xRLimit); 
+		stackedCupPosition = new Vector3 (stackX, stackHeight, stackZ); 
 		
 		transform.parent.position	= stackedCupPosition;
 		

@@ -29,8 +29,8 @@ public class MusicManager : MonoBehaviour, ReceiveGameStates {
 	}
 	
 	public void Start() {
-		DataController dData = GameObject.Find("GameControl").GetComponent(typeof(DataController)) as DataController;
-		shouldPlayMusic = dData.GetMusicOn();
+		DataController dataController = GameObject.Find("GameControl").GetComponent(typeof(DataController)) as DataController;
+		shouldPlayMusic = dataController.GetMusicOn();
 	}
 
 	public void Update() {
@@ -54,9 +54,9 @@ public class MusicManager : MonoBehaviour, ReceiveGameStates {
 
 	public void SetGameState(string currentState, string lastState) {		
 		gameState = currentState;
-		DataController dData = GameObject.Find("GameControl").GetComponent(typeof(DataController)) as DataController;
+		DataController dataController = GameObject.Find("GameControl").GetComponent(typeof(DataController)) as DataController;
 		// Re-reads the music setting on each state change.
-		shouldPlayMusic = dData.GetMusicOn();
+		shouldPlayMusic = dataController.GetMusicOn();
 		didStateChange = true;
 	}
 

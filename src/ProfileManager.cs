@@ -118,15 +118,14 @@ public class ProfileManager : MonoBehaviour
             string currentNames = PlayerPrefs.GetString("Names");
             // Splitting "Ann,Bob," gives "Ann", "Bob" and a trailing empty piece.
             string[] splitNames = Regex.Split(currentNames, ",");
-            List<string> i = new List<string>();
+            List<string> names = new List<string>();
             // Stopping one short drops that empty piece.
-            for(int z = 0; z < splitNames.Length-1; z++)
+            for(int i = 0; i < splitNames.Length-1; i++)
 			{
-                i.Add(splitNames[z]);
+                names.Add(splitNames[i]);
             }
-            i.Sort();
-			string[] output = i.ToArray();
-            return output;
+            names.Sort();
+            return names.ToArray();
         }
 		else
 		{

@@ -95,22 +95,22 @@ public class TableAnimator : MonoBehaviour
 		}
 	}
 
-	public virtual void  AnimateLeft(String tbn)
+	public virtual void  AnimateLeft(String tableToLoad)
 	{
 		time = 0;
 		isMovingLeft = true;
 		setTable = false;
 		split = false;
-		tableName = tbn;
+		tableName = tableToLoad;
 	}
 
-	public virtual void  AnimateRight(String tbn)
+	public virtual void  AnimateRight(String tableToLoad)
 	{
 		time = 0;
 		isMovingRight = true;
 		setTable = false;
 		split = false;
-		tableName = tbn;
+		tableName = tableToLoad;
 	}
 
 	public virtual bool IsMoving()
@@ -118,17 +118,17 @@ public class TableAnimator : MonoBehaviour
 		return isMovingRight || isMovingLeft;
 	}
 
-	public virtual void  SetTable(String tbn)
+	public virtual void  SetTable(String tableToLoad)
 	{
-		SetTable(tbn, waitForSet);
+		SetTable(tableToLoad, waitForSet);
 	}
 
-	public virtual void  SetTable(String tbn, float delay)
+	public virtual void  SetTable(String tableToLoad, float delay)
 	{
 		// The wait coroutine starts before the table is selected, so Update is already paused when
 		// the swap happens.
 		StartCoroutine(Wait(delay));
-		gameRules.SelectTable(tbn);
+		gameRules.SelectTable(tableToLoad);
 	}
 
 	public virtual System.Collections.IEnumerator  Wait(float delay)

@@ -13,8 +13,8 @@ public class WebController : MonoBehaviour
 {
 	
 	public WWW lastWWWused;
-	private float time2 = 60;
-	private float timer2;
+	private float bannerCheckDelay = 60;
+	private float bannerCheckTimer;
 	private int adCounter;
 
 
@@ -67,8 +67,8 @@ public class WebController : MonoBehaviour
 	
 	public virtual void OnGUI()
 	{
-		// The ad setting is checked only once, after timer2 reaches time2.
-		if (timer2 >= time2 && !checkedTheBanner)
+		// The ad setting is checked only once, after bannerCheckTimer reaches bannerCheckDelay.
+		if (bannerCheckTimer >= bannerCheckDelay && !checkedTheBanner)
 		{
 			checkedTheBanner = true;
 			
@@ -179,16 +179,16 @@ public virtual IEnumerator ShowInt()
 	}
 	
 	
-	public virtual void GoogleAnalytics(string aaa, string bbb)
+	public virtual void GoogleAnalytics(string category, string eventName)
 	{
 		
-		Dictionary<string, object> TheDimensionValues = new Dictionary<string, object>{{ "Type", aaa}};
+		Dictionary<string, object> TheDimensionValues = new Dictionary<string, object>{{ "Type", category}};
 
 		
 		
 		// The event name gets the "Android - " prefix, and the category is sent as the "Type"
 		// value.
-		Analytics.CustomEvent("Android - " + bbb, TheDimensionValues);
+		Analytics.CustomEvent("Android - " + eventName, TheDimensionValues);
 	
 		
 	}
