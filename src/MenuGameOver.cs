@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using Prime31;
 using UnityEngine;
 using UnityScript.Lang;
@@ -41,12 +40,12 @@ public class MenuGameOver : MenuStats
     /// </summary>
     private Rect[] challengeButton = (Rect[])new UnityScript.Lang.Array(new object[]
     {
-        new Rect((float)0, (float)0, (float)0, (float)0),
-        new Rect((float)150, (float)10, (float)110, (float)50),
-        new Rect((float)0, (float)0, (float)0, (float)0),
-        new Rect((float)360, (float)100, (float)249, (float)70),
-        new Rect((float)360, (float)100, (float)249, (float)70),
-        new Rect((float)360, (float)100, (float)249, (float)70)
+        new Rect(0, 0, 0, 0),
+        new Rect(150, 10, 110, 50),
+        new Rect(0, 0, 0, 0),
+        new Rect(360, 100, 249, 70),
+        new Rect(360, 100, 249, 70),
+        new Rect(360, 100, 249, 70)
     }).ToBuiltin(typeof(Rect));
 
     public AudioSource applause;
@@ -129,7 +128,7 @@ public class MenuGameOver : MenuStats
         PlayerPrefs.SetString("skillzLevel", "6");
         menuController.PlayClick();
         menuController.SetMenu("SkillzWaiting");
-        Debug.Log((object)"Skillz");
+        Debug.Log("Skillz");
     }
 
     public override void OnGUI()
@@ -170,13 +169,12 @@ public class MenuGameOver : MenuStats
                                 fireworks = GameObject.FindGameObjectsWithTag("Firework");
                                 menuController.PlayWin();
                                 int i = 0;
-                                GameObject[] emitters = fireworks;
                                 // Every object tagged "Firework" must carry a ParticleEmitter, or
                                 // GetComponent returns null and this throws.
-                                for (int count = emitters.Length; i < count; i++)
+                                for (int count = fireworks.Length; i < count; i++)
                                 {
-                                    emitters[i].GetComponent<ParticleEmitter>().emit = true;
-                                    emitters[i].GetComponent<ParticleEmitter>().Emit(10);
+                                    fireworks[i].GetComponent<ParticleEmitter>().emit = true;
+                                    fireworks[i].GetComponent<ParticleEmitter>().Emit(10);
                                 }
 
                                 didBeatGame = true;
@@ -324,7 +322,7 @@ public class MenuGameOver : MenuStats
                 {
                     // Concatenation goes through the Boo runtime, so the int becomes text, e.g.
                     // "... Continued Game - 4".
-                    webController.GoogleAnalytics("GamePlay", RuntimeServices.op_Addition("Single Player - Continued Game - ", currentAi));
+                    webController.GoogleAnalytics("GamePlay", "Single Player - Continued Game - " + currentAi);
                     gameRules.SelectAiPlayer(currentAi);
                     menuController.Retry();
                 }
@@ -350,14 +348,14 @@ public class MenuGameOver : MenuStats
         {
             dataController.DeleteProfile(player.GetName());
         }
-        UnityEngine.Object.Destroy(player.gameObject, (float)0);
+        UnityEngine.Object.Destroy(player.gameObject, 0f);
 
         player = (Player)GameObject.Find("RightPlayer1").GetComponent(typeof(Player));
         if (player.IsAcrossNetwork())
         {
             dataController.DeleteProfile(player.GetName());
         }
-        UnityEngine.Object.Destroy(player.gameObject, (float)0);
+        UnityEngine.Object.Destroy(player.gameObject, 0f);
 
     }
 
@@ -384,11 +382,10 @@ public class MenuGameOver : MenuStats
         GameObject[] fireworks = GameObject.FindGameObjectsWithTag("Firework");
         
         int i = 0;
-        GameObject[] emitters = fireworks;
-        for (int count = emitters.Length; i < count; i++)
+        for (int count = fireworks.Length; i < count; i++)
         {
-            emitters[i].GetComponent<ParticleEmitter>().emit = false;
-            emitters[i].GetComponent<ParticleEmitter>().ClearParticles();
+            fireworks[i].GetComponent<ParticleEmitter>().emit = false;
+            fireworks[i].GetComponent<ParticleEmitter>().ClearParticles();
         }
 
     }

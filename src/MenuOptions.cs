@@ -1,6 +1,5 @@
 using System;
 using Prime31;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -212,13 +211,13 @@ public class MenuOptions : MyMenu, ReceiveGameStates
 
 	public virtual void PurchaseCompleted(string productId)
 	{
-		UnityEngine.Debug.Log(RuntimeServices.op_Addition("PURCHASED : : : ", productId));
-		this.webController.GoogleAnalytics("Navigation", RuntimeServices.op_Addition(" Success Purchase - ", productId));
+		UnityEngine.Debug.Log("PURCHASED : : : " + productId);
+		this.webController.GoogleAnalytics("Navigation", " Success Purchase - " + productId);
 		// Looked up at purchase time rather than in Awake, so the purchaser only has to exist when
 		// a purchase completes.
 		this.downloadPurchaser = UnityEngine.GameObject.Find("DownloadPurchaser").GetComponent(typeof(DownloadPurchaser)) as DownloadPurchaser;
 		this.downloadPurchaser.PurchaseItem(productId);
-		UnityEngine.Debug.Log(RuntimeServices.op_Addition("DONE : : : ", productId));
+		UnityEngine.Debug.Log("DONE : : : " + productId);
 	}
 
 	public override void OnEnable()

@@ -441,8 +441,8 @@ public class Player : MonoBehaviour {
 		
 		
 		// Cups are sorted by name so each unsunk cup always takes the same layout slot.
-		for(int j=0; j < UnityScript.Lang.Extensions.get_length( reracker ); j++){
-			for(int k=0; k < UnityScript.Lang.Extensions.get_length( reracker ); k++){
+		for(int j=0; j < reracker.Length; j++){
+			for(int k=0; k < reracker.Length; k++){
 				
 				if( string.Compare( reracker[k].name, reracker[j].name ) < 0 && j < k){
 					

@@ -12,7 +12,5 @@ namespace Boo.Lang.Runtime
 			if (value is System.IConvertible c) return c.ToDouble(null) != 0;
 			return true;
 		}
-
-		public static string op_Addition(string left, object right) { return left + right; }
 	}
 }

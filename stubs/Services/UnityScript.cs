@@ -1,5 +1,5 @@
-// Small working replacement for the UnityScript runtime's Array and Extensions, as the game's
-// scripts use them: a growable list of objects that can be turned into a typed array.
+// Small working replacement for the UnityScript runtime's Array, as the game's
+// scripts use it: a growable list of objects that can be turned into a typed array.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,11 +35,5 @@ namespace UnityScript.Lang
 		}
 
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array array) { return array.Length; }
-		public static int get_length(string text) { return text.Length; }
 	}
 }
