@@ -367,24 +367,24 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     {
         if (!isSendingMessage)
         {
-            if (!(sendMessageTimer >= sendMessageTime))
+            if (sendMessageTimer < sendMessageTime)
             {
                 sendMessageTimer += Time.deltaTime;
             }
         }
-        else if (!(sendMessageTimer <= 0f))
+        else if (sendMessageTimer > 0f)
         {
             sendMessageTimer -= Time.deltaTime;
         }
-        if (!(greatShotTimer <= 0f))
+        if (greatShotTimer > 0f)
         {
             greatShotTimer -= Time.deltaTime;
         }
-        if (!(excellentShotTimer <= 0f))
+        if (excellentShotTimer > 0f)
         {
             excellentShotTimer -= Time.deltaTime;
         }
-        if (!(adjScoretTimer <= 0f))
+        if (adjScoretTimer > 0f)
         {
             adjScoretTimer -= Time.deltaTime;
         }
@@ -507,19 +507,19 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
                 // A sink without touching a cup starts a 1 s banner: no bounce counts as Great, a
                 // bounce counts as Excellent. The timer guard stops the banner from restarting
                 // every frame while the ball state stays the same.
-                if (ball.IsThrown() && ball.IsSank() && !ball.TouchedCup() && !ball.DidBounce() && !(greatShotTimer > 0f))
+                if (ball.IsThrown() && ball.IsSank() && !ball.TouchedCup() && !ball.DidBounce() && greatShotTimer <= 0f)
                 {
                     greatShotTimer = 1f;
                 }
-                if (ball.IsThrown() && ball.IsSank() && !ball.TouchedCup() && ball.DidBounce() && !(excellentShotTimer > 0f))
+                if (ball.IsThrown() && ball.IsSank() && !ball.TouchedCup() && ball.DidBounce() && excellentShotTimer <= 0f)
                 {
                     excellentShotTimer = 1f;
                 }
-                if (!(greatShotTimer <= 0f))
+                if (greatShotTimer > 0f)
                 {
                     DrawGreatShot();
                 }
-                if (!(excellentShotTimer <= 0f))
+                if (excellentShotTimer > 0f)
                 {
                     DrawExcellentShot();
                 }
@@ -551,7 +551,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
     {
         if (ballObj != null)
         {
-            if (!(transparency >= 0.95f) && canTurnTracerOn)
+            if (transparency < 0.95f && canTurnTracerOn)
             {
                 ball.GetRenderer().material.shader = Shader.Find("Transparent/Diffuse");
                 Color color = ball.GetRenderer().material.color;
@@ -642,7 +642,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
             point.y = position.y + force.y * time + -4.9f * Mathf.Pow(time, 2f);
             point.z = position.z + force.z * time;
             // A point is still on the up arc while y does not drop. Equal heights count as rising.
-            if (!(previousPoint.y > point.y))
+            if (previousPoint.y <= point.y)
             {
                 lineExtrapolateUp.SetPosition(i, point);
             }
@@ -813,11 +813,11 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         {
             return;
         }
-        if (!(percentage <= 1f))
+        if (percentage > 1f)
         {
             percentage = 1f;
         }
-        if (!(percentage >= 0f))
+        if (percentage < 0f)
         {
             percentage = 0f;
         }

@@ -95,7 +95,7 @@ public class Predictor {
 
 			// Once the query time passes the second window sample, drop the oldest and pull the
 			// next from history, keeping at least one behind.
-			if (!(timeCheck <= current[1].w) && history.Count > 1){
+			if (timeCheck > current[1].w && history.Count > 1){
 				current.RemoveAt(0);
 				current.Add(history[0]);
 				history.RemoveAt(0);

@@ -57,13 +57,13 @@ public class TableAnimator : MonoBehaviour
 		if(isMovingLeft) {
 			// First half: slide from center out to one side, then reset the timer and switch to
 			// the second half.
-			if(!split && !(time >= timeToComplete)) {
+			if(!split && time < timeToComplete) {
 				transform.position = Vector3.Lerp(center, left, time / timeToComplete);
 			} else if(!split) {
 				transform.position = Vector3.Lerp(center, left, time / timeToComplete);
 				split = true;
 				time = 0;
-			} else if(split && !(time >= timeToComplete)) {
+			} else if(split && time < timeToComplete) {
 				// Second half: come in from the opposite side; the table is swapped once, here,
 				// while the table is off screen.
 				transform.position = Vector3.Lerp(right, center, time / timeToComplete);
@@ -76,13 +76,13 @@ public class TableAnimator : MonoBehaviour
 				isMovingLeft = false;
 			}
 		} else if(isMovingRight) {
-			if(!split && !(time >= timeToComplete)) {
+			if(!split && time < timeToComplete) {
 				transform.position = Vector3.Lerp(center, right, time / timeToComplete);
 			} else if(!split) {
 				transform.position = Vector3.Lerp(center, right, time / timeToComplete);
 				split = true;
 				time = 0;
-			} else if(split && !(time >= timeToComplete)) {
+			} else if(split && time < timeToComplete) {
 				transform.position = Vector3.Lerp(left, center, time / timeToComplete);
 				if(!setTable) {
 					SetTable(tableName, waitForSet);
