@@ -982,8 +982,8 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 			
 			Debug.Log("hasHadRebuttle: "+thrower.HasHadRebuttle() + " | Has Shot All: "+thrower.HasShotAll() +" | Cups Sank: "+thrower.GetCupsSank()+" Cups Sank Skillz: "+PlayerPrefs.GetInt("cupsSunkSkillz"));
 			
-			int ran = 0;
-			string rr = string.Empty;
+			int serverSeed = 0;
+			string overtimeMarker = string.Empty;
 			if(data != string.Empty){
 				// This splits on the single character '!', not on the string "!!!". So "7!!!A!!!"
 				// gives ["7","","","A","",""], and values[3] is the second field. Any field that
@@ -991,12 +991,12 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 				string[] values = data.Split("!!!"[0]);
 				// Throws if the first field is not an integer, and values[3] throws if the data
 				// holds fewer than three '!' separators.
-				ran = int.Parse(values[0]);
-				rr = values[3];
+				serverSeed = int.Parse(values[0]);
+				overtimeMarker = values[3];
 			}
 			else
 			{
-				ran = PlayerPrefs.GetInt("ran");
+				serverSeed = PlayerPrefs.GetInt("ran");
 			}
 			
 			// The two-second wait lets the ball come to rest before sinks and turn changes are
@@ -1035,29 +1035,29 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 						Debug.Log ("Finished Rebuttle Sucessfully. Go to Overtime");
 						
 						
-						// rr moves from empty to "0", then "A" to "1", then "B" to "2", and "C"
+						// overtimeMarker moves from empty to "0", then "A" to "1", then "B" to "2", and "C"
 						// ends the game as a tie. Any other value falls through, is saved
 						// unchanged and ends the turn.
-						if(rr == string.Empty)
+						if(overtimeMarker == string.Empty)
 						{
 					
-							rr = "0";
+							overtimeMarker = "0";
 							 webController.GoogleAnalytics("GamePlay", "Skillz - Forced Overtime 1 - " + skillzTourneyName);
 							Prime31.EtceteraAndroid.showAlert("Forced Overtime!", "Impressive! You've forced the game into Overtime! 3 cups have been set up on each players side. "+PlayerPrefs.GetString("skillzOpponentName")+" will have the first shot.", "Alrighty Then!");
 						}
-						else if(rr == "A")
+						else if(overtimeMarker == "A")
 						{
-							rr = "1";
+							overtimeMarker = "1";
 							 webController.GoogleAnalytics("GamePlay", "Skillz - Forced Overtime 2 - " + skillzTourneyName);
 							Prime31.EtceteraAndroid.showAlert("Forced Double Overtime!", "Here We Go Again! You've forced the game into Double Overtime! 3 cups have been set up on each players side. "+PlayerPrefs.GetString("skillzOpponentName")+" will have the first shot.", "Lets Do This!");
 						}
-						else if(rr == "B")
+						else if(overtimeMarker == "B")
 						{
-							rr = "2";
+							overtimeMarker = "2";
 							 webController.GoogleAnalytics("GamePlay", "Skillz - Forced Overtime 3 - " + skillzTourneyName);  
 							Prime31.EtceteraAndroid.showAlert("Forced Triple Overtime!", "It All Comes Down To This! You've forced the game into Triple Overtime! If the winner isn't determined in Triple Overtime... the game will end in a draw! "+PlayerPrefs.GetString("skillzOpponentName")+" will have the first shot.", "Got it!");
 						}
-						else if(rr == "C")
+						else if(overtimeMarker == "C")
 						{
 							
 							//End Game With Tie!
@@ -1071,9 +1071,9 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 						
 						}
 						
-						// The trailing empty field keeps the data in the form ran!!!rr!!! so the
-						// split above still finds rr at index 3.
-						data = ran + "!!!" + rr + "!!!" + string.Empty;
+						// The trailing empty field keeps the data in the form serverSeed!!!overtimeMarker!!! so the
+						// split above still finds overtimeMarker at index 3.
+						data = serverSeed + "!!!" + overtimeMarker + "!!!" + string.Empty;
 								
 						//Save to Preferences
 						PlayerPrefs.SetString("GameData", data);
@@ -1131,7 +1131,7 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 					
 					webController.GoogleAnalytics("GamePlay", "Skillz - Forced Rebuttal - " + skillzTourneyName); 
 					
-					if(rr == "C")
+					if(overtimeMarker == "C")
 						Prime31.EtceteraAndroid.showAlert("You Rock!", " So It's All up to "+PlayerPrefs.GetString("skillzOpponentName")+" now... If they make all thier Rebuttal Shots the game will end in a draw!", "Ok");
 					else
 						Prime31.EtceteraAndroid.showAlert("Nailed it!", " Great Job, but you havn't won just yet... "+PlayerPrefs.GetString("skillzOpponentName")+" can still force an overtime by sinking his/her remaining cups without missing... better known as a Rebuttal.", "Ok");
@@ -1153,14 +1153,14 @@ public class GameRules : MonoBehaviour , UsesInput , ReceiveGameStates , Resets 
 				string cupData = string.Empty;
 				
 				
-				// Layout is ran!!!rr!!!rerack!!!left sunk cup names, each followed by
+				// Layout is serverSeed!!!overtimeMarker!!!rerack!!!left sunk cup names, each followed by
 				// XXX!!!opponent rerack!!!right sunk cup names, each followed by XXX. Only cups
 				// whose controller reports IsSank are listed.
-				cupData += ran + "!!!";
+				cupData += serverSeed + "!!!";
 				
 				
 				
-				cupData += rr + "!!!";
+				cupData += overtimeMarker + "!!!";
 			
 				
 				

@@ -204,7 +204,7 @@ public class MenuSkillzWaiting : MyMenu
 			string[] Params = gameData.Split(new[] { '!' });
 			
 			// Throws if GameData is empty or its first field is not an integer.
-			int ServerSeed = int.Parse(Params[0]);
+			int serverSeed = int.Parse(Params[0]);
 			
 			typeOfTwoPlayer = -1;
 		
@@ -238,7 +238,7 @@ public class MenuSkillzWaiting : MyMenu
 					
 					Prime31.EtceteraAndroid.showAlert("Overtime!",  " " + PlayerPrefs.GetString("skillzOpponentName") + " has hit all of thier Rebuttal Shots and forced the game into Overtime! 3 cups have been set up on each players side.", "Lets Do This!");
 					
-					gameData = ServerSeed + "!!!A!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX";
+					gameData = serverSeed + "!!!A!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX";
 					
 					PlayerPrefs.SetString("GameData", gameData);
 					
@@ -262,7 +262,7 @@ public class MenuSkillzWaiting : MyMenu
 				{
 					Prime31.EtceteraAndroid.showAlert("Double Overtime!",  " " + PlayerPrefs.GetString("skillzOpponentName") + " has hit all of thier Rebuttal Shots and forced the game into Double Overtime! 3 cups have been set up on each players side.", "Here We Go Again!");
 					
-					gameData = ServerSeed + "!!!B!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX";
+					gameData = serverSeed + "!!!B!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX";
 					
 					PlayerPrefs.SetString("GameData", gameData);
 					
@@ -279,7 +279,7 @@ public class MenuSkillzWaiting : MyMenu
 				{
 					Prime31.EtceteraAndroid.showAlert("Triple Overtime!",  " " + PlayerPrefs.GetString("skillzOpponentName") + " has hit all of thier Rebuttal Shots and forced the game into Triple Overtime! If the winner isn't determined in Triple Overtime... the game will end in a draw!", "Its Go Time!");
 					
-					gameData = ServerSeed + "!!!C!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX";
+					gameData = serverSeed + "!!!C!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX!!!3!!!Cup0XXXCup1XXXCup2XXXCup3XXXCup4XXXCup5XXXCup6XXX";
 					
 					PlayerPrefs.SetString("GameData", gameData);
 					

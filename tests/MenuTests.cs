@@ -1,4 +1,4 @@
-// The menus and screens (issue 5): pause, tutorial, settings and reset, table selection, game style,
+// The menus and screens: pause, tutorial, settings and reset, table selection, game style,
 // my stats, top bar, graphics quality, loading screen; then the rules they rest on.
 using System.Linq;
 using UnityEngine;
