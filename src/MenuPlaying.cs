@@ -37,7 +37,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
 
     private string oppName = string.Empty;
 
-    private string oppName2 = string.Empty;
+    private string computerName = string.Empty;
 
     private GameRules gameRules;
 
@@ -424,7 +424,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
         int count = playerList.Length;
         while (index < count)
         {
-            if (!(playerList[index] == null))
+            if (playerList[index] != null)
             {
                 if (playerList[index].IsAcrossNetwork())
                 {
@@ -432,7 +432,7 @@ public class MenuPlaying : MyMenu, ReceiveQualityStates
                 }
                 if (!playerList[index].IsHuman())
                 {
-                    oppName2 = playerList[index].GetName();
+                    computerName = playerList[index].GetName();
                 }
                 if (playerList[index].IsTurn() && !playerList[index].IsAcrossNetwork())
                 {
