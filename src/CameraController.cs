@@ -239,9 +239,7 @@ public class CameraController : MonoBehaviour, ReceiveGameStates, Resets {
 					// Always look at the target
 					Vector3 dir = target.transform.position - transform.position;
 					var rotation = Quaternion.LookRotation(dir);
-					float smooth = 1;
-					if(smooth > 0)
-						transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime);
+					transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime);
 					transform.position = Vector3.Lerp(transform.position, transPos, Time.deltaTime);
 					transform.LookAt(target);
 				}
